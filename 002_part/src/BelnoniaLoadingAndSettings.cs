@@ -37,6 +37,7 @@ public class BelnoniaLoadingAndSettings : MonoBehaviour {
 		CommonStaticData.PAYED_APP = PAYED_APP;
 		CommonStaticData.SHOW_REVIEW_DIALOG = SHOW_REVIEW_DIALOG;
 
+		PlayerPrefs.SetInt("LoadGame", -1);
 		try
 		{
 			int nValue = PlayerPrefs.GetInt("FIRST_START");

@@ -1,0 +1,31 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class LaunchTests
+{
+	[Fact]
+	public void FirstLaunchAppliesSettingsResetsTicketsAsksForAdsAndOpensTheHubAfterOnePointTwoSeconds()
+	{
+		TestHost.Start("loading");
+		Assert.Equal(5, PlayerPrefs.GetInt("TIMEITEM"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("LoadGame"));
+		Assert.Equal(LanguageType.English, CommonStaticData.LANGUAGE_TYPE);
+		Assert.Equal(StoreType.GooglePlay, CommonStaticData.STORE_TYPE);
+		Assert.Contains("SetUpAd", AndroidJavaObject.calls);
+		Engine.Frames(65);
+		Assert.Equal("loading", Engine.sceneName);
+		Engine.Frames(10);
+		Assert.Equal("result", Engine.sceneName);
+	}
+
+	[Fact]
+	public void LaterLaunchKeepsTicketsAndPaidAdsOffInKorean()
+	{
+		TestHost.Start("loading", SystemLanguage.Korean, path => File.WriteAllText(path,
+			"FIRST_START\ti\t100\nINAPP_SHOW_AD\ti\t-1\nTIMEITEM\ti\t2\n"));
+		Assert.Equal(2, PlayerPrefs.GetInt("TIMEITEM"));
+		Assert.Equal(LanguageType.Korean, CommonStaticData.LANGUAGE_TYPE);
+		Assert.DoesNotContain("SetUpAd", AndroidJavaObject.calls);
+	}
+}
