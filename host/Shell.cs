@@ -41,7 +41,14 @@ namespace Host
 
 		public static GameObject Find(string name)
 		{
-			GameObject go = Engine.FindAny(name);
+			string[] path = name.Split('/');
+			GameObject go = Engine.FindAny(path[0]);
+			for (int i = 1; i < path.Length && go != null; i++)
+			{
+				Transform t = null;
+				foreach (Transform c in go.GetComponentsInChildren<Transform>()) if (c.gameObject.name == path[i]) { t = c; break; }
+				go = t == null ? null : t.gameObject;
+			}
 			if (go == null) Console.WriteLine("no object " + name);
 			return go;
 		}
@@ -90,22 +97,28 @@ namespace Host
 			}
 		}
 
-		/// <summary>NGUI's click: a checkbox is checked, anything else gets OnClick.</summary>
+		/// <summary>NGUI's click: OnClick, by which a checkbox is checked.</summary>
 		public static void Click(GameObject go)
 		{
 			go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 		}
 
+		/// <summary>Typing into an input or a label.</summary>
 		public static void SetText(GameObject go, string text)
 		{
+			UIInput input = go.GetComponent<UIInput>();
+			if (input != null) input.text = text;
+			else if (go.GetComponent<UILabel>() != null) go.GetComponent<UILabel>().text = text;
 		}
 
+		/// <summary>Every active object with what it shows; a number's digit objects are read as
+		/// the number they show.</summary>
 		public static string Show()
 		{
 			StringBuilder sb = new StringBuilder("scene " + Engine.sceneName + "\n");
 			foreach (GameObject go in Engine.Objects())
 			{
-				if (!go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy || IsDigit(go)) continue;
 				List<string> parts = new List<string>();
 				Describe(go, parts);
 				if (parts.Count > 0) sb.Append("  ").Append(go.name).Append(": ").Append(string.Join(", ", parts)).Append('\n');
@@ -113,18 +126,59 @@ namespace Host
 			return sb.ToString();
 		}
 
+		static readonly string[] NumberOrder = { "m_goExtra", "m_goEighth", "m_goSeventh", "m_goComa_2", "m_goSixth", "m_goFifth", "m_goFourth", "m_goComa_1", "m_goThird", "m_goSecond", "m_goFirst" };
+		static readonly string[] TimerOrder = { "m_goFourth", "m_goThird", "m_goColon", "m_goSecond", "m_goFirst" };
+
+		static bool IsDigit(GameObject go)
+		{
+			Transform p = go.transform.parent;
+			return p != null && (p.GetComponent<BelnoniaTextureNum>() != null || p.GetComponent<BelnoniaNumberTimer>() != null);
+		}
+
 		static void Describe(GameObject go, List<string> parts)
 		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && !string.IsNullOrEmpty(label.text)) parts.Add("label \"" + label.text + "\"");
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("sprite " + sprite.spriteName);
+			UITexture tex = go.GetComponent<UITexture>();
+			if (tex != null && tex.mainTexture != null) parts.Add("texture " + tex.mainTexture.name);
+			Component num = (Component)go.GetComponent<BelnoniaTextureNum>() ?? go.GetComponent<BelnoniaNumberTimer>();
+			if (num != null) parts.Add((num is BelnoniaTextureNum ? "number " : "timer ") + Digits(num, num is BelnoniaTextureNum ? NumberOrder : TimerOrder));
+			else
+			{
+				Renderer r = go.GetComponent<Renderer>();
+				if (r != null && r.material.mainTexture != null) parts.Add("texture " + r.material.mainTexture.name);
+			}
 			Animation anim = go.GetComponent<Animation>();
 			if (anim != null && anim.lastPlayed != null) parts.Add("animation " + anim.lastPlayed);
-			Renderer r = go.GetComponent<Renderer>();
-			if (r != null && r.material.mainTexture != null) parts.Add("texture " + r.material.mainTexture.name);
+		}
+
+		/// <summary>The digits the number's objects show, from their textures (textureZero to textureNine).</summary>
+		static string Digits(Component num, string[] order)
+		{
+			string[] names = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
+			StringBuilder sb = new StringBuilder();
+			foreach (string field in order)
+			{
+				System.Reflection.FieldInfo f = num.GetType().GetField(field);
+				GameObject digit = f == null ? null : f.GetValue(num) as GameObject;
+				Texture t = digit == null ? null : digit.renderer.material.mainTexture;
+				if (t == null || t.name == null) continue;
+				int i = Array.IndexOf(names, t.name.Replace("texture", ""));
+				if (i >= 0) sb.Append(i);
+				else if (t.name.EndsWith("Colon")) sb.Append(':');
+				else if (t.name.EndsWith("Coma")) sb.Append(',');
+				else if (t.name.EndsWith("Extra")) sb.Append('+');
+			}
+			return sb.Length == 0 ? "(hidden)" : sb.ToString();
 		}
 
 		public static string Prefs()
 		{
 			StringBuilder sb = new StringBuilder();
-			foreach (KeyValuePair<string, object> p in PlayerPrefs.All()) sb.Append(p.Key).Append(" = ").Append(p.Value).Append('\n');
+			foreach (KeyValuePair<string, object> p in PlayerPrefs.All())
+				sb.Append(p.Key).Append(" = ").Append(p.Value is float ? ((float)p.Value).ToString(CultureInfo.InvariantCulture) : p.Value).Append('\n');
 			return sb.ToString();
 		}
 	}

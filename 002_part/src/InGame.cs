@@ -164,7 +164,7 @@ public class InGame : MonoBehaviour {
 		if(PlayerPrefs.GetInt("INAPP_SHOW_AD") != -1){
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			_activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-			if(CommonStaticData.PAYED_APP == CommonStaticData.AdStatus.FREE){
+			if(CommonStaticData.PAYED_APP == PayedType.Free){
 				_activity.Call("HideAd");
 			}
 		}
@@ -1217,9 +1217,9 @@ public class InGame : MonoBehaviour {
 		
 		if(m_bEffectClick){
 			
-			// While the player is in Normal or turning states nothing is scored. Holding only
+			// While the player is in Idle or turning states nothing is scored. Holding only
 			// moves the state forward, further below.
-			if((m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.Normal
+			if((m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.Idle
 			    || m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.NormalBackCheatReTurnning) 
 			   || (m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.NormalBackCheatTurnning)){
 				
@@ -1294,7 +1294,7 @@ public class InGame : MonoBehaviour {
 				SetScore();
 			}
 			
-			if(m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.Normal){
+			if(m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.Idle){
 				m_goJaeSu.GetComponent<JaesuMovement>().State = JaesuState.NormalBackCheatTurnning;
 			}else if(m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.NormalBackCheat){
 				

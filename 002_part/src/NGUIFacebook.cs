@@ -309,7 +309,7 @@ public class NGUIFacebook : MonoBehaviour
                 catch
                 {
                 }
-				FacebookAndroid.reauthorizeWithPublishPermissions(new[] { "publish_actions", "manage_friendlists","publish_stream" }, FacebookSessionDefaultAudience.Everyone );
+				FacebookAndroid.reauthorizeWithPublishPermissions(new[] { "publish_actions", "manage_friendlists","publish_stream" }, FacebookSessionDefaultAudience.EVERYONE );
 			}			
 		}
 		else
@@ -323,7 +323,7 @@ public class NGUIFacebook : MonoBehaviour
                 catch
                 {
                 }
-				FacebookAndroid.reauthorizeWithPublishPermissions(new[] { "publish_actions", "publish_stream" }, FacebookSessionDefaultAudience.Everyone ); 
+				FacebookAndroid.reauthorizeWithPublishPermissions(new[] { "publish_actions", "publish_stream" }, FacebookSessionDefaultAudience.EVERYONE ); 
 			}
 		}
         try

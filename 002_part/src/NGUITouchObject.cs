@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void BelnoniaObjectTouchDelegate();
-public delegate void BelnoniaObjectTouchUpDelegate();
 
 [AddComponentMenu("NGUI/Belnonia/NGUITouchObject")]
 public class NGUITouchObject : MonoBehaviour

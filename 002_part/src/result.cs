@@ -127,7 +127,7 @@ public class result : MonoBehaviour
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			_activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-			if(CommonStaticData.PAYED_APP == INAPP_ITEMS.NOT_PAYED) {
+			if(CommonStaticData.PAYED_APP == PayedType.Free) {
 				_activity.Call("ShowAd");
 			}
 		}

@@ -39,6 +39,7 @@ namespace UnityEngine
 			Application.persistentDataPath = dataPath;
 			Application.systemLanguage = SystemLanguage.English;
 			AndroidJavaObject.Reset();
+			Prime31.Facebook.Reset();
 			PlayerPrefs.Load();
 		}
 
@@ -125,6 +126,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in go.transform.Tree())
 			{
+				if (g.activeInHierarchy) Disabled(g);
 				g.destroyed = true;
 				foreach (Component c in g.components) c.destroyed = true;
 			}
@@ -176,6 +178,15 @@ namespace UnityEngine
 					if (!b.awoken) Added(b);
 					else if (b.enabled) Invoke(b, "OnEnable");
 				}
+		}
+
+		internal static void Disabled(GameObject go)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				MonoBehaviour b = c as MonoBehaviour;
+				if (b != null && b.awoken && b.enabled && !b.destroyed) Invoke(b, "OnDisable");
+			}
 		}
 
 		internal static void ScheduleDestroy(Object obj, float when)
@@ -247,12 +258,19 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + c.GetType().Name + "." + m.Name);
+				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + c.GetType().Name + "." + m.Name + Where(e.InnerException));
 				return null;
 			}
 			if (result is IEnumerator && m.ReturnType == typeof(IEnumerator) && (m.Name == "Start" || m.Name == "Awake"))
 				StartCoroutine((MonoBehaviour)c, (IEnumerator)result);
 			return result;
+		}
+
+		/// <summary>The game's line that threw, as a reader of the log needs it.</summary>
+		static string Where(Exception e)
+		{
+			System.Diagnostics.StackFrame f = new System.Diagnostics.StackTrace(e, true).GetFrame(0);
+			return f == null || f.GetFileName() == null ? "" : " (" + System.IO.Path.GetFileName(f.GetFileName()) + ":" + f.GetFileLineNumber() + ")";
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -282,7 +300,7 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				c.done = true;
-				Debug.LogError(e.GetType().Name + ": " + e.Message + " in a coroutine of " + c.owner.GetType().Name);
+				Debug.LogError(e.GetType().Name + ": " + e.Message + " in a coroutine of " + c.owner.GetType().Name + Where(e));
 			}
 		}
 	}

@@ -94,6 +94,7 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			if (m_active == value) return;
+			if (!value) foreach (GameObject g in transform.Tree()) if (g.activeInHierarchy) Engine.Disabled(g);
 			m_active = value;
 			if (value) Engine.Enabled(this);
 		}
@@ -117,6 +118,12 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class
 		{
 			foreach (Component c in components) if (!c.destroyed && c is T) return c as T;
+			return null;
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
 
