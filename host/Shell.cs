@@ -18,6 +18,7 @@ namespace Host
 			UnityEngine.Random.InitState(seed);
 			Resources.folders.Clear();
 			Resources.folders.Add(FindResources());
+			if (facebookProfile != null) Prime31.Facebook.SetProfile(Prime31.FacebookProfile.Load(facebookProfile));
 			Scenes.RegisterAll();
 		}
 

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -22,8 +21,7 @@ public class LaunchTests
 	[Fact]
 	public void LaterLaunchKeepsTicketsAndPaidAdsOffInKorean()
 	{
-		TestHost.Start("loading", SystemLanguage.Korean, path => File.WriteAllText(path,
-			"FIRST_START\ti\t100\nINAPP_SHOW_AD\ti\t-1\nTIMEITEM\ti\t2\n"));
+		TestHost.Start("loading", "FIRST_START i 100\nINAPP_SHOW_AD i -1\nTIMEITEM i 2", language: SystemLanguage.Korean);
 		Assert.Equal(2, PlayerPrefs.GetInt("TIMEITEM"));
 		Assert.Equal(LanguageType.Korean, CommonStaticData.LANGUAGE_TYPE);
 		Assert.DoesNotContain("SetUpAd", AndroidJavaObject.calls);

@@ -1,19 +1,66 @@
-// Starts the host's shell on a fresh data folder for one test.
+// Starts the host's shell on a fresh data folder (and, when asked, a seeded score server) for one
+// test, with the game's static fields back at their first values.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Host;
 using UnityEngine;
 
 static class TestHost
 {
-	public static Shell Start(string scene, SystemLanguage language = SystemLanguage.English, Action<string> prefsFile = null)
+	static Dictionary<FieldInfo, object> statics;
+	static ScoreServer.ScoreServerHost server;
+
+	public static ScoreServer.ScoreServerHost Server { get { return server; } }
+
+	/// <summary>prefs: lines of KEY, type (i, f, s) and value, tab-separated, as the prefs file holds them.</summary>
+	public static Shell Start(string scene, string prefs = null, string serverCsv = null, SystemLanguage language = SystemLanguage.English)
 	{
+		RestoreStatics();
 		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
-		if (prefsFile != null) prefsFile(Path.Combine(data, "playerprefs.txt"));
+		if (prefs != null) File.WriteAllText(Path.Combine(data, "playerprefs.txt"), prefs.Replace(" ", "\t") + "\n");
+		if (server != null) server.Dispose();
+		server = new ScoreServer.ScoreServerHost();
+		if (serverCsv != null)
+		{
+			string csv = Path.Combine(data, "server.csv");
+			File.WriteAllText(csv, serverCsv);
+			server.LoadCsv(csv);
+		}
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
 		Engine.Output = s => { };
 		Shell shell = new Shell(data, language, 1, null);
 		shell.Start(scene);
 		return shell;
+	}
+
+	public static GameObject Find(string name) { return Shell.Find(name); }
+
+	public static T Get<T>(string name) where T : Component { return Shell.Find(name).GetComponent<T>(); }
+
+	public static string Label(string name) { return Get<UILabel>(name).text; }
+
+	/// <summary>The game's statics as the first test found them; collections emptied.</summary>
+	static void RestoreStatics()
+	{
+		Assembly game = typeof(result).Assembly;
+		if (statics == null)
+		{
+			statics = new Dictionary<FieldInfo, object>();
+			foreach (Type t in game.GetTypes())
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly && !t.ContainsGenericParameters) statics[f] = f.GetValue(null);
+			return;
+		}
+		foreach (KeyValuePair<FieldInfo, object> p in statics)
+		{
+			p.Key.SetValue(null, p.Value);
+			if (p.Value is IDictionary) ((IDictionary)p.Value).Clear();
+			else if (p.Value is IList && !(p.Value is Array)) ((IList)p.Value).Clear();
+		}
 	}
 }
