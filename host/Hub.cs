@@ -24,16 +24,22 @@ namespace Host
 
 		static void Hub()
 		{
-			GameObject cam = MainCamera();
-			Clip(cam, "mainCameraZoomIn", 1f, 1f, "OnMainCameraAnimEnd");
+			// The camera zooms out to the player for Ready, and CharacterMgr on it then shows the
+			// add-character button.
+			GameObject cam = MainCamera("mainCamera");
+			Clip(cam, "mainCameraZoomOut", 1f, 1f, "OnMainCameraAnimEnd");
+			Clip(cam, "mainCameraZoomIn", 1f);
+			Shows("goResultDialog", "goRankingDialog", "goRankingFacebookDialog", "goReadyDialog", "goItemDescription",
+				"goBuyCoinDialog", "goBuySsainpenDialog", "goBuySuhumpyoDialog", "goFinalRankingDialog", "goNewRecord", "goBlack", "goBlackBG");
 			NGUIText text = Texts("textMgr", HubTexts);
 			NGUISound sound = Sound("soundPlayer", 10);
 
 			foreach (string name in new[] { "goBtMain", "goBtReady", "goBtAddCoin", "goBtAddSuhumpyo", "goBtAddSsainpen",
 				"goBtRankingReady", "goBtReadyMain", "goBtReadyStart" })
 				Button(Auto(name));
-			Get<NGUIShowAndHide>(Engine.FindAny("goBtMain"));
-			Get<NGUIShowAndHide>(Engine.FindAny("goBtReady"));
+			// The result panel's buttons show once the score has been counted.
+			Get<NGUIShowAndHide>(Engine.FindAny("goBtMain")).gameObject.SetActive(false);
+			Get<NGUIShowAndHide>(Engine.FindAny("goBtReady")).gameObject.SetActive(false);
 
 			// Numbers, the level gauge and the score count.
 			foreach (string name in new[] { "goCoin", "goSsainpen", "goLevelBouners", "goLevelExp", "goPlusSsainpen", "goCurruntLevelPer", "goOverMaxCountNum" })
@@ -41,7 +47,7 @@ namespace Host
 			GameObject level = Auto("goLevel");
 			Number(level);
 			BelnoniaLevelUpAnim levelUp = level.AddComponent<BelnoniaLevelUpAnim>();
-			levelUp.m_nLevelEachPoint = new[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000 };
+			levelUp.m_nLevelEachPoint = new[] { 10, 20, 40, 80, 160, 320, 640, 1280, 2560, 5120 };
 			Wire(levelUp);
 			Wire(Get<BelnoniaGageTimer>(Engine.FindAny("goCurruntLevelPerGage") ?? Auto("goCurruntLevelPerGage")), true);
 			GameObject score = Auto("goResultScore");
@@ -103,7 +109,7 @@ namespace Host
 			market.m_nSuhumpyoCount = new[] { 5, 11, 30, 65 };
 			market.m_inAppPayment = market.gameObject.AddComponent<InAppPayment>();
 			Wire(market, true, Shared);
-			CharacterMgr characters = Add<CharacterMgr>("CharacterMgr");
+			CharacterMgr characters = cam.AddComponent<CharacterMgr>();
 			GameObject slot = Auto("goCharacterSlot");
 			Clip(slot, "characterSlotAnim", 0.5f);
 			string[] pick = { "OnClickFirst", "OnClickSecond", "OnClickThird" };
@@ -117,9 +123,9 @@ namespace Host
 			}
 			Wire(characters, true, "m_goBlackBG", "m_mtJaesu", "m_nguiAddCharacter");
 			EventMgr events = Add<EventMgr>("EventMgr");
-			events.m_facebookRanking = Auto("goRankingFacebookDialog");
-			events.m_Ranking = Auto("goRankingDialog");
-			events.m_goFinalRanking = Auto("goFinalRankingDialog");
+			events.m_facebookRanking = Engine.FindAny("goRankingFacebookDialog");
+			events.m_Ranking = Engine.FindAny("goRankingDialog");
+			events.m_goFinalRanking = Engine.FindAny("goFinalRankingDialog");
 			Wire(events, true);
 			Wire(Add<IDCardMgr>("IDCardMgr"), true);
 			RankingDialogAnimEvent dialog = Add<RankingDialogAnimEvent>("RankingDialog");

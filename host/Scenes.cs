@@ -20,6 +20,9 @@ namespace Host
 		{
 			Scene("loading", Loading);
 			Scene("result", Hub);
+			Scene("helpScene", Help);
+			Scene("secondeLoading", SecondLoading);
+			Scene("ingame", Empty);
 		}
 
 		static void Scene(string name, Action build)
@@ -99,6 +102,12 @@ namespace Host
 		static Texture2D[] Texs(params string[] names)
 		{
 			return Array.ConvertAll(names, Tex);
+		}
+
+		/// <summary>Gives each object a default clip, which Play() without a name plays.</summary>
+		static void Shows(params string[] names)
+		{
+			foreach (string name in names) Clip(Engine.FindAny(name) ?? Auto(name), "show", 0.5f);
 		}
 
 		static void Clip(GameObject go, string name, float length, params object[] events)
@@ -185,6 +194,28 @@ namespace Host
 			settings.PAYED_APP = PayedType.Free;
 			settings.SHOW_AD = true;
 			settings.m_strMoveSceneName = "result";
+		}
+	
+		/// <summary>Six pages of help with a caption each; Next past the last and Exit move on.</summary>
+		static void Help()
+		{
+			MainCamera();
+			Texts("text", "Hold the desk to cheat.", "Let go when the proctor looks.", "Caught twice ends the exam.",
+				"Combos score more.", "Answer the quiz with the fork.", "Items help: buy them in the shop.");
+			HelpScript help = Add<HelpScript>("HelpScript");
+			Wire(help);
+			help.m_uiTxtContents.mainTexture = help.m_txtContOne;
+			help.m_snhPreBt.renderer.material.mainTexture = Tex("btPre");
+			help.m_snhPreBt.gameObject.SetActive(false);
+		}
+
+		/// <summary>A random tip, then the round after 4 s.</summary>
+		static void SecondLoading()
+		{
+			MainCamera();
+			Texts("text", "Tip: the proctor walks faster with your combo.", "Tip: a money item saves you once.",
+				"Tip: the fork doubles the quiz reward.", "Tip: new best scores refill a ticket.");
+			Wire(Add<secondLoading>("secondLoading"));
 		}
 	}
 }

@@ -16,9 +16,10 @@ static class TestHost
 	public static ScoreServer.ScoreServerHost Server { get { return server; } }
 
 	/// <summary>prefs: lines of KEY, type (i, f, s) and value, tab-separated, as the prefs file holds them.</summary>
-	public static Shell Start(string scene, string prefs = null, string serverCsv = null, SystemLanguage language = SystemLanguage.English)
+	public static Shell Start(string scene, string prefs = null, string serverCsv = null, SystemLanguage language = SystemLanguage.English, Action setup = null)
 	{
 		RestoreStatics();
+		if (setup != null) setup();
 		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		if (prefs != null) File.WriteAllText(Path.Combine(data, "playerprefs.txt"), prefs.Replace(" ", "\t") + "\n");
@@ -43,6 +44,12 @@ static class TestHost
 	public static T Get<T>(string name) where T : Component { return Shell.Find(name).GetComponent<T>(); }
 
 	public static string Label(string name) { return Get<UILabel>(name).text; }
+
+	public static string Played(string name) { return Get<Animation>(name).lastPlayed; }
+
+	public static string Texture(string name) { return Find(name).renderer.material.mainTexture.name; }
+
+	public static long Now() { return BelnoniaGetUseTimeItem.GetCurrentTime(); }
 
 	/// <summary>The game's statics as the first test found them; collections emptied.</summary>
 	static void RestoreStatics()
