@@ -11,12 +11,12 @@ namespace Host
 			"Sight", "Agility", "Feel", "Money", "Fork", "Critical",                   // 0-5 item names
 			"See the proctor sooner.", "Turn faster.", "Score more while cheating.",  // 6-8
 			"Saves you once when caught.", "Doubles the quiz reward.", "Critical hits while holding.", // 9-11
-			"Upgrade for", "pens?", "pens?", "Not enough pens.", "No tickets left.",   // 12-16
+			"Upgrade for", "pens", "pens", "Not enough pens.", "No tickets left.",   // 12-16
 			"Max level.", "Really buy?", "Enter your ID.",                               // 17-19
 			"Characters", "Jaesu", "The student.", "Makdung", "The youngest: 15 s more.", // 20-24
 			"Grand", "The grandpa: 15 s more.", "Buy ", "coins", "?",                    // 25-29
 			"Not enough coins.", "That ID is taken.", "No ID was sent.", "Server error.", // 30-33
-			"3 to 10 letters, no space.", "place last week!", "", " each", " ", "?", "tickets" // 34-40
+			"3 to 10 letters, no space.", "place last week!", "", " each", "coins", "?", "tickets" // 34-40
 		};
 
 		/// <summary>What the managers share with the hub: its currency buttons and the dark backdrop.</summary>
@@ -121,11 +121,20 @@ namespace Host
 				boxes[i].eventReceiver = characters.gameObject;
 				boxes[i].functionName = pick[i];
 			}
+			characters.m_goCharacterSlot = slot;
+			characters.m_cbFirst = boxes[0];
+			characters.m_cbSecond = boxes[1];
+			characters.m_cbThird = boxes[2];
+			characters.m_cbPre = boxes[0];
 			Wire(characters, true, "m_goBlackBG", "m_mtJaesu", "m_nguiAddCharacter");
+			characters.m_sahSecond.renderer.material.mainTexture = Tex("lockSecond");
+			characters.m_sahThird.renderer.material.mainTexture = Tex("lockThird");
+			characters.m_nguiAddCharacter.renderer.material.mainTexture = Tex("btAddCharacter");
 			EventMgr events = Add<EventMgr>("EventMgr");
 			events.m_facebookRanking = Engine.FindAny("goRankingFacebookDialog");
 			events.m_Ranking = Engine.FindAny("goRankingDialog");
 			events.m_goFinalRanking = Engine.FindAny("goFinalRankingDialog");
+			events.m_goBack = Engine.FindAny("goBlack");
 			Wire(events, true);
 			Wire(Add<IDCardMgr>("IDCardMgr"), true);
 			RankingDialogAnimEvent dialog = Add<RankingDialogAnimEvent>("RankingDialog");

@@ -19,7 +19,6 @@ static class TestHost
 	public static Shell Start(string scene, string prefs = null, string serverCsv = null, SystemLanguage language = SystemLanguage.English, Action setup = null)
 	{
 		RestoreStatics();
-		if (setup != null) setup();
 		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		if (prefs != null) File.WriteAllText(Path.Combine(data, "playerprefs.txt"), prefs.Replace(" ", "\t") + "\n");
@@ -35,6 +34,7 @@ static class TestHost
 		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
 		Engine.Output = s => { };
 		Shell shell = new Shell(data, language, 1, null);
+		if (setup != null) setup();
 		shell.Start(scene);
 		return shell;
 	}

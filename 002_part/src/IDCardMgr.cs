@@ -95,11 +95,9 @@ public class IDCardMgr : MonoBehaviour {
                 SetStar(5);
             }
         }
-        else if (nScore < 50000)
+        else if (nScore < 60000)
         {
             m_spRank.spriteName = "icon_d";
-            // This band stops at 50000, so only the 0 to 3 star branches can be reached. For
-            // example, 47000 gives 3 stars.
             if (nScore < 35000)
             {
                 SetStar(0);
@@ -153,11 +151,9 @@ public class IDCardMgr : MonoBehaviour {
                 SetStar(5);
             }
         }
-        else if (nScore < 120000)
+        else if (nScore < 150000)
         {
             m_spRank.spriteName = "icon_c";
-            // This band stops at 120000, so scores from 110000 up to 119999 all give 4 stars, and
-            // the 5-star branch cannot be reached.
             if (nScore < 95000)
             {
                 SetStar(0);

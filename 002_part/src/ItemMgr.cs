@@ -343,6 +343,7 @@ public class ItemMgr : MonoBehaviour
             {
                 m_goBlackBG.animation.Play("HideBlackBG");
                 m_bDialogIsBuy = true;
+                UpdateData();
 
                 // Every path that closes the dialogs turns the bottom store buttons back on,
                 // because the item handlers turn them off while a dialog is shown.
