@@ -14,7 +14,7 @@ public class HubTests
 	}
 
 	[Fact]
-	public void NewPlayerRegistersAnIdWithTheServer()
+	public async System.Threading.Tasks.Task NewPlayerRegistersAnIdWithTheServer()
 	{
 		Host.Shell shell = TestHost.Start("result");
 		Assert.Equal("showInput", TestHost.Get<Animation>("goInput").lastPlayed);
@@ -22,7 +22,7 @@ public class HubTests
 		Assert.Equal("Bob", PlayerPrefs.GetString("ID"));
 		Assert.Equal("hideInput", TestHost.Get<Animation>("goInput").lastPlayed);
 		Assert.Equal("Bob", TestHost.Label("IDCardMgr/lbName"));
-		Assert.Contains("<userid>Bob</userid>", new System.Net.Http.HttpClient().GetStringAsync(TestHost.Server.Url + "/app_api/score/getaplus/get_score.php").Result);
+		Assert.Contains("<userid>Bob</userid>", await new System.Net.Http.HttpClient().GetStringAsync(TestHost.Server.Url + "/app_api/score/getaplus/get_score.php"));
 	}
 
 	[Theory]

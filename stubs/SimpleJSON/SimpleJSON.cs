@@ -154,33 +154,10 @@ namespace SimpleJSON
 			}
 		}
 
+		/// <summary>A quoted JSON string, escaped as the MiniJSON stand-in writes it.</summary>
 		static void WriteString(StringBuilder sb, string s)
 		{
-			sb.Append('"');
-			foreach (char c in s)
-			{
-				switch (c)
-				{
-					case '"': sb.Append("\\\""); break;
-					case '\\': sb.Append("\\\\"); break;
-					case '\b': sb.Append("\\b"); break;
-					case '\f': sb.Append("\\f"); break;
-					case '\n': sb.Append("\\n"); break;
-					case '\r': sb.Append("\\r"); break;
-					case '\t': sb.Append("\\t"); break;
-					default:
-						if (c < ' ')
-						{
-							sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-						}
-						else
-						{
-							sb.Append(c);
-						}
-						break;
-				}
-			}
-			sb.Append('"');
+			sb.Append(MiniJSON.jsonEncode(s));
 		}
 
 		internal static JSONNode FromElement(JsonElement element)
