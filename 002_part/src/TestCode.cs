@@ -16,6 +16,10 @@ public class TestCode : MonoBehaviour {
 	void Start()
 	{
 		m_goSprite.SendMessage("PlayAnimation", 0);
+		m_goButton.GetComponent<BelnoniaButton>().onClickMethod = TestButtonFunction;
+		m_goCheckButton.GetComponent<BelnoniaCheckButton>().onCheckStateMethod = TestCheckButtonFunction;
+		m_goMultiCheckButton.GetComponent<BelnoniaMultiCheckButton>().onMultiCheckStateMethod = TestMultiCheckButtonFunction;
+		m_goObjectCollision.GetComponent<BelnoniaObjectTouch>().onObjectTouchMethod = TestObjectCollisionFunction;
 	}
 	
 	void Update () 
