@@ -20,6 +20,8 @@ namespace Host
 		{
 			Scene("loading", Loading);
 			Scene("result", Hub);
+			Scene("test", TestScene);
+			Scene("nguiLoading", NguiLoading);
 		}
 
 		static void Scene(string name, Action build)

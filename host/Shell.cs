@@ -93,6 +93,10 @@ namespace Host
 				case "pause": Engine.Broadcast("OnApplicationPause", true); Engine.Frame(); break;
 				case "resume": Engine.Broadcast("OnApplicationPause", false); Engine.Frame(); break;
 				case "show": Console.Write(Show()); break;
+				case "where":
+					if ((go = Find(arg)) == null) return;
+					Console.WriteLine(arg + " at " + go.transform.position + " scale " + go.transform.localScale);
+					break;
 				case "prefs": Console.Write(Prefs()); break;
 				default: Console.WriteLine("unknown command " + w[0]); break;
 			}
@@ -151,6 +155,8 @@ namespace Host
 				Renderer r = go.GetComponent<Renderer>();
 				if (r != null && r.material.mainTexture != null) parts.Add("texture " + r.material.mainTexture.name);
 			}
+			BelnoniaSprite sprite2D = go.GetComponent<BelnoniaSprite>();
+			if (sprite2D != null && sprite2D.textureDetails != null) parts.Add("frame " + Frame(sprite2D));
 			Animation anim = go.GetComponent<Animation>();
 			if (anim != null && anim.lastPlayed != null) parts.Add("animation " + anim.lastPlayed);
 		}
@@ -173,6 +179,15 @@ namespace Host
 				else if (t.name.EndsWith("Extra")) sb.Append('+');
 			}
 			return sb.Length == 0 ? "(hidden)" : sb.ToString();
+		}
+
+		/// <summary>The atlas frame a BelnoniaSprite shows: the one whose top-left corner it last set.</summary>
+		static string Frame(BelnoniaSprite s)
+		{
+			Vector2 corner = (Vector2)typeof(BelnoniaSprite).GetField("spriteTopLeft", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(s);
+			foreach (KeyValuePair<string, UITextureInfo> f in s.textureDetails)
+				if (f.Value.frame.x == corner.x && f.Value.frame.y == corner.y) return f.Key;
+			return "(none)";
 		}
 
 		public static string Prefs()
