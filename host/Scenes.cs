@@ -23,6 +23,8 @@ namespace Host
 			Scene("helpScene", Help);
 			Scene("secondeLoading", SecondLoading);
 			Scene("ingame", Empty);
+			Scene("test", TestScene);
+			Scene("nguiLoading", NguiLoading);
 		}
 
 		static void Scene(string name, Action build)
