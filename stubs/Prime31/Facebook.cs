@@ -1,5 +1,5 @@
 // Stand-in for Prime31's Facebook plug-in (Facebook, FacebookAndroid, FacebookManager): signs in only with a profile
-// from the host or a test and answers the game's graph calls from it, shaped like Graph API v1 replies.
+// from the host or a test and answers the game's graph calls from it a frame later, shaped like Graph API v1 replies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -146,6 +146,7 @@ namespace Prime31
 		{
 			SetProfile(null);
 			FacebookManager.Clear();
+			FacebookReplies.Reset();
 		}
 
 		internal static void Say(string what)
@@ -341,9 +342,38 @@ namespace Prime31
 			Deliver(() => completion(error, result));
 		}
 
-		/// <summary>Completions run at once; what they throw is logged, as for a plug-in's callback.</summary>
+		/// <summary>Completions run on the next frame, as a request's reply arrives after it is sent.</summary>
 		static void Deliver(Action call)
 		{
+			FacebookReplies.Later(call);
+		}
+	}
+
+	/// <summary>Where the replies wait for their frame: an object kept across scenes.</summary>
+	class FacebookReplies : MonoBehaviour
+	{
+		static FacebookReplies s_replies;
+
+		internal static void Later(Action call)
+		{
+			if (s_replies == null)
+			{
+				GameObject go = new GameObject("FacebookReplies");
+				DontDestroyOnLoad(go);
+				s_replies = go.AddComponent<FacebookReplies>();
+			}
+			s_replies.StartCoroutine(Reply(call));
+		}
+
+		internal static void Reset()
+		{
+			s_replies = null;
+		}
+
+		/// <summary>What a completion throws is logged, as for a plug-in's callback.</summary>
+		static IEnumerator Reply(Action call)
+		{
+			yield return null;
 			try
 			{
 				call();
