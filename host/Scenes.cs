@@ -20,6 +20,7 @@ namespace Host
 		{
 			Scene("loading", Loading);
 			Scene("result", Hub);
+			Scene("facebook", FacebookScene);
 		}
 
 		static void Scene(string name, Action build)
