@@ -16,7 +16,8 @@ namespace Host
 			"Characters", "Jaesu", "The student.", "Makdung", "The youngest: 15 s more.", // 20-24
 			"Grand", "The grandpa: 15 s more.", "Buy ", "coins", "?",                    // 25-29
 			"Not enough coins.", "That ID is taken.", "No ID was sent.", "Server error.", // 30-33
-			"3 to 10 letters, no space.", "place last week!", "", " each", " ", "?", "tickets" // 34-40
+			"3 to 10 letters, no space.", "place last week!", "", " each", " ", "?", "tickets", // 34-40
+			"I scored ", " in the exam. Can you beat me?", "Posted to Facebook."   // 41-43 the Facebook post
 		};
 
 		/// <summary>What the managers share with the hub: its currency buttons and the dark backdrop.</summary>
@@ -79,12 +80,13 @@ namespace Host
 			RankingFacebook rankingFacebook = Add<RankingFacebook>("RankingFacebook");
 			rankingFacebook.m_grid = Add<UIGrid>("facebookGrid", rankingFacebook.gameObject);
 			rankingFacebook.m_item = RankRow("facebookItem", rankingFacebook.m_grid.gameObject, "id", "order", "score");
-			Add<UITexture>("photo", rankingFacebook.m_item);
+			Auto("photo", rankingFacebook.m_item); // RankingFacebook gives each row's photo its UITexture
 			Add<UISprite>("st", rankingFacebook.m_item);
 			rankingFacebook.m_db = Add<DB>("facebookDb");
 			rankingFacebook.m_facebook = facebook;
 			rankingFacebook.m_tt = Texs("rank1", "rank2", "rank3");
 			Wire(rankingFacebook, true, "m_goBlackBG");
+			Clip(rankingFacebook.m_MessageBox, "showMessageBox", 0.5f);
 
 			// The shops, characters, events and the ID card.
 			ItemMgr items = Add<ItemMgr>("ItemMgr");
@@ -120,10 +122,12 @@ namespace Host
 			events.m_facebookRanking = Auto("goRankingFacebookDialog");
 			events.m_Ranking = Auto("goRankingDialog");
 			events.m_goFinalRanking = Auto("goFinalRankingDialog");
+			Clip(events.m_goFinalRanking, "ShowFinalRanking", 1f);
 			Wire(events, true);
 			Wire(Add<IDCardMgr>("IDCardMgr"), true);
 			RankingDialogAnimEvent dialog = Add<RankingDialogAnimEvent>("RankingDialog");
 			Clip(dialog.gameObject, "RankingDialog", 3f, 0.5f, "ShowDialog", 1.5f, "ChangeData", 3f, "EndAnim");
+			dialog.m_RankingUp = dialog.gameObject; // StartAnim plays it: its clip's events reach the script
 			Wire(dialog, true);
 			Add<BelnoniaBackActionAndReview>("BelnoniaBackActionAndReview").m_bShowReviewDialog = true;
 
