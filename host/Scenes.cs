@@ -25,6 +25,7 @@ namespace Host
 			Scene("ingame", Empty);
 			Scene("test", TestScene);
 			Scene("nguiLoading", NguiLoading);
+			Scene("facebook", FacebookScene);
 		}
 
 		static void Scene(string name, Action build)
