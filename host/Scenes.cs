@@ -20,6 +20,7 @@ namespace Host
 		{
 			Scene("loading", Loading);
 			Scene("result", Hub);
+			Scene("ingame", InGameScene);
 		}
 
 		static void Scene(string name, Action build)
