@@ -1218,7 +1218,7 @@ public class InGame : MonoBehaviour {
 		if(m_bEffectClick){
 			
 			// While the player is in Idle or turning states nothing is scored. Holding only
-			// moves the state forward, further below.
+			// moves the state forward: Idle further below, the turn in JaesuMovement.
 			if((m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.Idle
 			    || m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.NormalBackCheatReTurnning) 
 			   || (m_goJaeSu.GetComponent<JaesuMovement>().State == JaesuState.NormalBackCheatTurnning)){
