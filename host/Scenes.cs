@@ -22,10 +22,10 @@ namespace Host
 			Scene("result", Hub);
 			Scene("helpScene", Help);
 			Scene("secondeLoading", SecondLoading);
-			Scene("ingame", Empty);
 			Scene("test", TestScene);
 			Scene("nguiLoading", NguiLoading);
 			Scene("facebook", FacebookScene);
+			Scene("ingame", InGameScene);
 		}
 
 		static void Scene(string name, Action build)
@@ -180,8 +180,6 @@ namespace Host
 			n.m_nNumber = value;
 			return Wire(n, true);
 		}
-
-		static void Empty() { }
 
 		/// <summary>The launch: settings applied, then the hub after 1.2 s.</summary>
 		static void Loading()

@@ -240,7 +240,7 @@ namespace UnityEngine
 			float from = m_time, to = m_time + dt;
 			m_time = to;
 			foreach (AnimationEvent e in c.events.ToArray())
-				if (e.time >= from && e.time < to && m_playing == c && !destroyed) gameObject.SendMessage(e.functionName, null);
+				if (e.time >= from && (e.time < to || to >= c.length) && m_playing == c && !destroyed) gameObject.SendMessage(e.functionName, null);
 			if (m_playing != c || to < c.length) return;
 			WrapMode mode = c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode;
 			if (mode == WrapMode.Loop) m_time = to - c.length;
