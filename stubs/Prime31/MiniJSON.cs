@@ -28,6 +28,15 @@ public static class MiniJSON
 	/// </summary>
 	public static object jsonDecode(string json)
 	{
+		return Read(json, ReadValue);
+	}
+
+	/// <summary>
+	/// Parses JSON text with System.Text.Json and hands the root to read; null for null, empty or
+	/// malformed text. The SimpleJSON stand-in reads through it too.
+	/// </summary>
+	internal static T Read<T>(string json, Func<JsonElement, T> read) where T : class
+	{
 		if (json == null)
 		{
 			return null;
@@ -43,7 +52,7 @@ public static class MiniJSON
 			options.MaxDepth = 256;
 			using (JsonDocument document = JsonDocument.Parse(json, options))
 			{
-				return ReadValue(document.RootElement);
+				return read(document.RootElement);
 			}
 		}
 		catch (JsonException)

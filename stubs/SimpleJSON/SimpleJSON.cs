@@ -219,28 +219,7 @@ namespace SimpleJSON
 		/// </summary>
 		public static JSONNode Parse(string json)
 		{
-			if (json == null)
-			{
-				return null;
-			}
-			json = json.TrimStart('\uFEFF');
-			if (json.Trim().Length == 0)
-			{
-				return null;
-			}
-			try
-			{
-				JsonDocumentOptions options = new JsonDocumentOptions();
-				options.MaxDepth = 256;
-				using (JsonDocument document = JsonDocument.Parse(json, options))
-				{
-					return JSONNode.FromElement(document.RootElement);
-				}
-			}
-			catch (JsonException)
-			{
-				return null;
-			}
+			return MiniJSON.Read(json, JSONNode.FromElement);
 		}
 	}
 }
