@@ -32,15 +32,15 @@ namespace Host
 			Clip(cam, "mainCameraZoomIn", 1f);
 			Shows("goResultDialog", "goRankingDialog", "goRankingFacebookDialog", "goReadyDialog", "goItemDescription",
 				"goBuyCoinDialog", "goBuySsainpenDialog", "goBuySuhumpyoDialog", "goFinalRankingDialog", "goNewRecord", "goBlack", "goBlackBG");
-			NGUIText text = Texts("textMgr", HubTexts);
-			NGUISound sound = Sound("soundPlayer", 10);
+			Texts("textMgr", HubTexts);
+			Sound("soundPlayer", 10);
 
 			foreach (string name in new[] { "goBtMain", "goBtReady", "goBtAddCoin", "goBtAddSuhumpyo", "goBtAddSsainpen",
 				"goBtRankingReady", "goBtReadyMain", "goBtReadyStart" })
 				Button(Auto(name));
 			// The result panel's buttons show once the score has been counted.
-			Get<NGUIShowAndHide>(Engine.FindAny("goBtMain")).gameObject.SetActive(false);
-			Get<NGUIShowAndHide>(Engine.FindAny("goBtReady")).gameObject.SetActive(false);
+			Hidden(Engine.FindAny("goBtMain"));
+			Hidden(Engine.FindAny("goBtReady"));
 
 			// Numbers, the level gauge and the score count.
 			foreach (string name in new[] { "goCoin", "goSsainpen", "goLevelBouners", "goLevelExp", "goPlusSsainpen", "goCurruntLevelPer", "goOverMaxCountNum" })

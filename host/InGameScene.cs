@@ -39,13 +39,6 @@ namespace Host
 			return go;
 		}
 
-		static GameObject Hidden(GameObject go)
-		{
-			Get<NGUIShowAndHide>(go);
-			go.SetActive(false);
-			return go;
-		}
-
 		static void InGameScene()
 		{
 			// First, so that its Start, which takes the consumables, runs before the player's, which

@@ -64,6 +64,14 @@ namespace Host
 			return go.GetComponent<T>() ?? go.AddComponent<T>();
 		}
 
+		/// <summary>An object NGUIShowAndHide shows later, hidden for now.</summary>
+		static GameObject Hidden(GameObject go)
+		{
+			Get<NGUIShowAndHide>(go);
+			go.SetActive(false);
+			return go;
+		}
+
 		static GameObject MainCamera(string name = "Camera")
 		{
 			GameObject go = Auto(name);
@@ -121,7 +129,8 @@ namespace Host
 			Get<Animation>(go).AddClip(clip, name);
 		}
 
-		static GameObject Child(GameObject root, string name)
+		/// <summary>The first object of that name under root (root itself included).</summary>
+		internal static GameObject Child(GameObject root, string name)
 		{
 			foreach (Transform t in root.GetComponentsInChildren<Transform>())
 				if (t.gameObject.name == name) return t.gameObject;

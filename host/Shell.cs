@@ -44,12 +44,7 @@ namespace Host
 		{
 			string[] path = name.Split('/');
 			GameObject go = Engine.FindAny(path[0]);
-			for (int i = 1; i < path.Length && go != null; i++)
-			{
-				Transform t = null;
-				foreach (Transform c in go.GetComponentsInChildren<Transform>()) if (c.gameObject.name == path[i]) { t = c; break; }
-				go = t == null ? null : t.gameObject;
-			}
+			for (int i = 1; i < path.Length && go != null; i++) go = Scenes.Child(go, path[i]);
 			if (go == null) Console.WriteLine("no object " + name);
 			return go;
 		}

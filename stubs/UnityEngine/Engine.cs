@@ -79,15 +79,17 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.Advance(FrameStep);
-			foreach (MonoBehaviour b in Behaviours())
+			// One list a frame: a behaviour added during it is started, like Unity's, on the next.
+			List<MonoBehaviour> behaviours = Behaviours();
+			foreach (MonoBehaviour b in behaviours)
 			{
 				if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy) continue;
 				if (!b.started) { b.started = true; Invoke(b, "Start"); }
 			}
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in behaviours)
 				if (!b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy) Invoke(b, "Update");
 			GUILayout.BeginFrame();
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in behaviours)
 				if (!b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy) Invoke(b, "OnGUI");
 			foreach (Coroutine c in coroutines.ToArray()) Step(c);
 			coroutines.RemoveAll(c => c.done);
@@ -110,7 +112,6 @@ namespace UnityEngine
 				if (p.Value > Time.time) continue;
 				pendingDestroy.Remove(p);
 				if (p.Key is GameObject) Kill((GameObject)p.Key);
-				else if (p.Key is Component) p.Key.destroyed = true;
 				else p.Key.destroyed = true;
 			}
 			objects.RemoveAll(o => o.destroyed);

@@ -65,7 +65,7 @@ namespace UnityEngine
 
 	public sealed class GameObject : Object
 	{
-		internal readonly List<Component> components = new List<Component>();
+		internal List<Component> components = new List<Component>();
 		internal bool m_active = true;
 		internal bool m_keep;
 		Transform m_transform;
@@ -179,7 +179,7 @@ namespace UnityEngine
 		{
 			GameObject go = (GameObject)ShallowCopy();
 			map[this] = go;
-			typeof(GameObject).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go, new List<Component>());
+			go.components = new List<Component>();
 			go.m_keep = false;
 			foreach (Component c in components)
 			{
