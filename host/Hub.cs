@@ -100,7 +100,7 @@ namespace Host
 			items.m_nItemUpgradPriceFeel = new[] { 150, 300, 450, 600, 750 };
 			items.m_nEtcItemPrice = new[] { 50, 50, 50 };
 			items.m_fSightPoint = new[] { 1f, 2f, 3f, 4f, 5f };
-			items.m_fAgilityPoint = new[] { 4f, 5f, 6f, 7f, 8f };
+			items.m_fAgilityPoint = new[] { 8f, 10f, 12f, 15f, 18f }; // InGame shows it less 8: 18 reads "10%"
 			items.m_fFeelPoint = new[] { 1f, 2f, 3f, 4f, 5f };
 			Wire(items, true, Shared);
 			MarketMgr market = Add<MarketMgr>("MarketMgr");
@@ -143,6 +143,8 @@ namespace Host
 			Clip(dialog.gameObject, "RankingDialog", 3f, 0.5f, "ShowDialog", 1.5f, "ChangeData", 3f, "EndAnim");
 			dialog.m_RankingUp = dialog.gameObject; // StartAnim plays it: its clip's events reach the script
 			Wire(dialog, true);
+			// Played with no clip name: the weekly reward alert, the not-enough-coins alert, the rank-change's other row.
+			foreach (GameObject go in new[] { events.m_goAlert, characters.m_goAlertNotCoinDialog, dialog.m_RankingDown }) Clip(go, "show", 0.5f);
 			Add<BelnoniaBackActionAndReview>("BelnoniaBackActionAndReview").m_bShowReviewDialog = true;
 
 			// The hub's own script.

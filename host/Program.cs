@@ -1,5 +1,6 @@
 // The example host: starts the score server stand-in, builds the asked scene and runs typed
-// commands, one a line, until standard input ends or the game quits.
+// commands, one a line, until standard input ends or the game quits; either way the app quits as
+// Unity's does.
 using System;
 using System.IO;
 using UnityEngine;
@@ -31,7 +32,7 @@ namespace Host
 						break;
 				}
 			}
-			using (ScoreServer.ScoreServerHost server = new ScoreServer.ScoreServerHost())
+			using (ScoreServer.ScoreServerHost server = new ScoreServer.ScoreServerHost(Path.Combine(data, "scoreserver.csv")))
 			{
 				if (serverData != null) server.LoadCsv(serverData);
 				server.Start();
@@ -42,6 +43,7 @@ namespace Host
 				string line;
 				while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
 					shell.Run(line);
+				Engine.Quit();
 			}
 			return 0;
 		}

@@ -193,12 +193,12 @@ namespace Host
 		/// <summary>The launch: settings applied, then the hub after 1.2 s.</summary>
 		static void Loading()
 		{
-			GameObject cam = MainCamera();
+			MainCamera();
 			GameObject edge = Obj("BackScissor");
 			edge.AddComponent<Camera>();
 			Engine.MakePrefab(edge);
-			NGUIBackScissor scissor = cam.AddComponent<NGUIBackScissor>();
-			scissor.m_objBackScissor = edge;
+			// On its own object, which DontDestroyOnLoad keeps into every scene.
+			Obj("NGUIBackScissor").AddComponent<NGUIBackScissor>().m_objBackScissor = edge;
 			BelnoniaLoadingAndSettings settings = Add<BelnoniaLoadingAndSettings>("BelnoniaLoadingAndSettings");
 			settings.STORE_TYPE = StoreType.PlayStore;
 			settings.PAYED_APP = PayedType.Free;
@@ -206,12 +206,13 @@ namespace Host
 			settings.m_strMoveSceneName = "result";
 		}
 	
-		/// <summary>Six pages of help with a caption each; Next past the last and Exit move on.</summary>
+		/// <summary>Six pages of help with a caption each, and a seventh that Update reads in the frame
+		/// in which Next leaves the last page; Next past the last and Exit move on.</summary>
 		static void Help()
 		{
 			MainCamera();
 			Texts("text", "Hold the desk to cheat.", "Let go when the proctor looks.", "Caught twice ends the exam.",
-				"Combos score more.", "Answer the quiz with the fork.", "Items help: buy them in the shop.");
+				"Combos score more.", "Answer the quiz with the fork.", "Items help: buy them in the shop.", "Good luck!");
 			HelpScript help = Add<HelpScript>("HelpScript");
 			Wire(help);
 			help.m_uiTxtContents.mainTexture = help.m_txtContOne;

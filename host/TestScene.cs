@@ -34,6 +34,7 @@ namespace Host
 			BelnoniaGageTimer gage = Add<BelnoniaGageTimer>("goGage");
 			gage.m_bAutoPlay = true;
 			gage.m_fPlayTimeOrTotalScore = 10;
+			gage.onGameEndMethod = () => Debug.Log("Gage End");
 			Sprite(Add<BelnoniaSprite>("goSprite"), "walk_0", Walk);
 			Wire(Add<TestCode>("TestCode"));
 
@@ -41,6 +42,7 @@ namespace Host
 			BelnoniaButton_SP sp = Add<BelnoniaButton_SP>("buttonSP");
 			sp.m_ButtonType = ButtonType.Common;
 			Sprite(sp, "button", "button", "button_o");
+			sp.onClickMethod = () => Debug.Log("Sprite Button Click");
 
 			// Placed from the screen margins: one object alone, which the follower marks 40 above,
 			// and a row of three.
@@ -102,6 +104,7 @@ namespace Host
 			time.m_bRemoveItem = false;
 			time.m_bShowStayFinishedTitle = true;
 			time.m_lbTime = Add<UILabel>("lbTime", time.gameObject);
+			time.OnItemTimerEndMethod = () => Debug.Log("Time Item End");
 			NGUITimeItem digits = Add<NGUITimeItem>("timeItemDigits");
 			digits.m_nTime = 75;
 			digits.m_bUseGage = false;
@@ -118,6 +121,7 @@ namespace Host
 			digits.m_strNumberTextureName = new[] { "num_0", "num_1", "num_2", "num_3", "num_4", "num_5", "num_6", "num_7", "num_8", "num_9" };
 			digits.m_strSeparatorTextureName = new[] { "sep_s", "sep_m", "sep_h", "sep_d" };
 			digits.m_strAlphaName = "alpha";
+			digits.OnItemTimerEndMethod = () => Debug.Log("Time Item Digits End");
 
 			// Effects: one linked to another for speed changes, one that removes itself at once.
 			NcDetachObject.Create(Auto("effect"), Auto("effectLink"));

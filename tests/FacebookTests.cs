@@ -141,6 +141,7 @@ public class FacebookTests
 		Engine.Frames(40);
 		string[] labels = { "lbRankUpMyID", "lRankUpMyRank", "lbRankUpMyScore", "lbRankDownID", "lRankDownRank", "lbRankDownScore" };
 		Assert.Equal(new[] { "Ann", "2", "6004", "Bob", "1", "5000" }, System.Array.ConvertAll(labels, l => TestHost.Label("RankingDialog/" + l)));
+		Assert.Equal("show", TestHost.Played("RankingDialog/RankingDown"));
 		Engine.Frames(60);
 		Assert.True(TestHost.Find("RankingDialog/RankingGroup").activeSelf);
 		Assert.Equal(new[] { "Ann", "1", "6004", "Bob", "2", "5000" }, System.Array.ConvertAll(labels, l => TestHost.Label("RankingDialog/" + l)));

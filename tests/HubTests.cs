@@ -14,15 +14,20 @@ public class HubTests
 	}
 
 	[Fact]
-	public async System.Threading.Tasks.Task NewPlayerRegistersAnIdWithTheServer()
+	public void NewPlayerRegistersAnIdWithTheServerAndBothKeepItAfterAQuit()
 	{
-		Host.Shell shell = TestHost.Start("result");
+		Host.Shell shell = TestHost.Start("result", "LoadGame i -1");
 		Assert.Equal("showInput", TestHost.Get<Animation>("goInput").lastPlayed);
 		TypeId(shell, "Bob");
 		Assert.Equal("Bob", PlayerPrefs.GetString("ID"));
 		Assert.Equal("hideInput", TestHost.Get<Animation>("goInput").lastPlayed);
 		Assert.Equal("Bob", TestHost.Label("IDCardMgr/lbName"));
-		Assert.Contains("<userid>Bob</userid>", await new System.Net.Http.HttpClient().GetStringAsync(TestHost.Server.Url + "/app_api/score/getaplus/get_score.php"));
+		Engine.Quit();
+		TestHost.Start("result", data: Application.persistentDataPath);
+		Engine.Frames(5);
+		Assert.Equal("Bob", PlayerPrefs.GetString("ID"));
+		Assert.Equal(new[] { "Bob 0 1 alpha bg_item_me" }, Rows());
+		Assert.Empty(TestHost.Exceptions);
 	}
 
 	[Theory]

@@ -12,10 +12,14 @@ public class LaunchTests
 		Assert.Equal(LanguageType.English, CommonStaticData.LANGUAGE_TYPE);
 		Assert.Equal(StoreType.GooglePlay, CommonStaticData.STORE_TYPE);
 		Assert.Contains("SetUpAd", AndroidJavaObject.calls);
+		Assert.Equal(new Rect(0, 0.05f, 1, 0.9f).ToString(), Camera.main.rect.ToString());
+		Assert.Equal(3, Camera.allCameras.Length);
 		Engine.Frames(65);
 		Assert.Equal("loading", Engine.sceneName);
 		Engine.Frames(10);
 		Assert.Equal("result", Engine.sceneName);
+		Assert.Equal(new Rect(0, 0.05f, 1, 0.9f).ToString(), Camera.main.rect.ToString());
+		Assert.Equal(3, Camera.allCameras.Length);
 	}
 
 	[Fact]

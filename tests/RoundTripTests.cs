@@ -80,6 +80,7 @@ public class RoundTripTests
 		Assert.Equal("helpScene", Engine.sceneName);
 		shell.Run("send HelpScript Next");
 		Assert.Equal("secondeLoading", Engine.sceneName);
+		Assert.Empty(TestHost.Exceptions);
 	}
 
 	[Fact]

@@ -24,7 +24,7 @@ public class ShopTests
 		shell.Run("send ItemMgr OnClickedBuy");
 		Assert.Equal(800, PlayerPrefs.GetInt("SSAINPEN"));
 		Assert.Equal("LV 2", TestHost.Label("ItemMgr/lbItemTwoLevel"));
-		Assert.Equal(5f, PlayerPrefs.GetFloat("AGILITY_ITEM"));
+		Assert.Equal(10f, PlayerPrefs.GetFloat("AGILITY_ITEM"));
 		Assert.Equal(800, TestHost.Get<BelnoniaTextureNum>("goSsainpen").m_nNumber);
 		Assert.Contains("|800|", Saved());
 		shell.Run("send ItemMgr OnClickItemThree");
@@ -147,6 +147,7 @@ public class ShopTests
 		shell.Run("send mainCamera OnClickedBuy");
 		Assert.True(TestHost.Get<UICheckbox>("cbFirst").isChecked);
 		Assert.Equal("Not enough coins.", TestHost.Label("mainCamera/lbAlertNotCoinTitle"));
+		Assert.Equal("show", TestHost.Played("mainCamera/goAlertNotCoinDialog"));
 		Assert.Equal(25, PlayerPrefs.GetInt("COIN"));
 		shell.Run("click cbSecond");
 		Assert.Equal("Buy Makdung by 20 coins", TestHost.Label("mainCamera/lbAlertTitle"));
@@ -197,6 +198,7 @@ public class ShopTests
 		if (rank > 0)
 		{
 			Assert.StartsWith("2 place last week! Buy  2 each, Money 2 each", TestHost.Label("EventMgr/lbAlertCont"));
+			Assert.Equal("show", TestHost.Played("EventMgr/goAlert"));
 			shell.Run("send EventMgr GetRankItem");
 		}
 		Assert.Equal(1 + reward, PlayerPrefs.GetInt("COIN"));
@@ -218,15 +220,20 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void TheBackKeyAsksForTheReviewThenToastsThenQuits()
+	public void TheBackKeyAsksForTheReviewThenToastsThenQuitsKeepingAPurchase()
 	{
-		Host.Shell shell = TestHost.Start("result", "ID s bob", Bob, setup: () => CommonStaticData.LANGUAGE_TYPE = LanguageType.Korean);
+		Host.Shell shell = TestHost.Start("result", "ID s bob\nCOIN i 5", Bob, setup: () => CommonStaticData.LANGUAGE_TYPE = LanguageType.Korean);
 		Assert.Contains("ShowWriteReViewKoPlayStore", AndroidJavaObject.calls);
+		shell.Run("send MarketMgr OnBuySsainpenOne");
+		shell.Run("send MarketMgr OnClickedBuy");
 		shell.Run("key escape");
 		Assert.Contains("ShowToastMessageKo", AndroidJavaObject.calls);
 		Assert.False(Engine.quitRequested);
 		shell.Run("key escape");
 		Assert.True(Engine.quitRequested);
+		TestHost.Start("result", data: Application.persistentDataPath);
+		Assert.Equal(100, PlayerPrefs.GetInt("SSAINPEN"));
+		Assert.Equal(4, PlayerPrefs.GetInt("COIN"));
 	}
 
 	[Fact]

@@ -14,16 +14,19 @@ static class TestHost
 	static ScoreServer.ScoreServerHost server;
 
 	public static ScoreServer.ScoreServerHost Server { get { return server; } }
+	/// <summary>The exceptions the engine caught and logged since the start.</summary>
+	public static readonly List<string> Exceptions = new List<string>();
 
-	/// <summary>prefs: lines of KEY, type (i, f, s) and value, tab-separated, as the prefs file holds them.</summary>
-	public static Shell Start(string scene, string prefs = null, string serverCsv = null, SystemLanguage language = SystemLanguage.English, Action setup = null)
+	/// <summary>prefs: lines of KEY, type (i, f, s) and value, tab-separated, as the prefs file holds them.
+	/// data: the folder of an earlier start, for the next start of a returning player.</summary>
+	public static Shell Start(string scene, string prefs = null, string serverCsv = null, SystemLanguage language = SystemLanguage.English, Action setup = null, string data = null)
 	{
 		RestoreStatics();
-		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		data = data ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		if (prefs != null) File.WriteAllText(Path.Combine(data, "playerprefs.txt"), prefs.Replace(" ", "\t") + "\n");
 		if (server != null) server.Dispose();
-		server = new ScoreServer.ScoreServerHost();
+		server = new ScoreServer.ScoreServerHost(Path.Combine(data, "scoreserver.csv"));
 		if (serverCsv != null)
 		{
 			string csv = Path.Combine(data, "server.csv");
@@ -32,7 +35,8 @@ static class TestHost
 		}
 		server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-		Engine.Output = s => { };
+		Exceptions.Clear();
+		Engine.Output = s => { if (s.StartsWith("error: ") && s.Contains("Exception")) Exceptions.Add(s); };
 		Shell shell = new Shell(data, language, 1, null);
 		if (setup != null) setup();
 		shell.Start(scene);

@@ -131,10 +131,12 @@ public class WidgetTests
 	public void SpriteButtonShowsItsPushedFrameWhilePressedAndItsNormalFrameAfter()
 	{
 		Host.Shell shell = TestHost.Start("test");
+		List<string> logs = Logs();
 		shell.Run("press buttonSP");
 		Assert.EndsWith("frame button_o", Shown("buttonSP"));
 		shell.Run("release");
 		Assert.EndsWith("frame button", Shown("buttonSP"));
+		Assert.Equal(new[] { "Sprite Button Click" }, logs);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
-// Stand-in for the game's PHP score server (not rebuilt; plain in-memory replacement).
+// Stand-in for the game's PHP score server (not rebuilt; a plain replacement that keeps its table in
+// a CSV file).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -25,20 +26,36 @@ namespace ScoreServer
 
         readonly List<User> users = new List<User>();   // insertion order
         readonly object gate = new object();
+        readonly string file;
         HttpListener listener;
 
         public string Url { get; private set; }
 
+        /// <summary>The table is kept in file (the seed's form, the stored udata last), read here
+        /// and written on each change; null keeps it in memory.</summary>
+        public ScoreServerHost(string file = null)
+        {
+            this.file = file;
+            if (file != null && File.Exists(file)) Read(file, true);
+        }
+
+        /// <summary>Adds the seed's rows, replacing users of the same ID.</summary>
         public void LoadCsv(string path)
+        {
+            Read(path, false);
+            lock (gate) Save();
+        }
+
+        void Read(string path, bool withData)
         {
             foreach (string raw in File.ReadAllLines(path, Encoding.UTF8))
             {
                 if (raw.Trim().Length == 0) continue;
                 string[] f = raw.Split(',');
                 if (f[0].Trim() == "userid") continue;
-                if (f.Length < 5) throw new FormatException("bad score CSV line: " + raw);
+                int n = f.Length - (withData ? 1 : 0);
+                if (n < 5) throw new FormatException("bad score CSV line: " + raw);
                 // userid first, three numbers last, the name is what lies between (it may hold commas)
-                int n = f.Length;
                 var u = new User
                 {
                     Id = f[0],
@@ -46,9 +63,22 @@ namespace ScoreServer
                     Score = int.Parse(f[n - 3].Trim()),
                     ScoreLastWeek = int.Parse(f[n - 2].Trim()),
                     SystemReset = int.Parse(f[n - 1].Trim()),
+                    UData = withData && f[n].Length > 0 ? f[n] : null,
                 };
                 lock (gate) { users.RemoveAll(x => x.Id == u.Id); users.Add(u); }
             }
+        }
+
+        // Called under the gate after each change.
+        void Save()
+        {
+            if (file == null) return;
+            var sb = new StringBuilder();
+            foreach (User u in users)
+                sb.Append(u.Id).Append(',').Append(u.Name).Append(',').Append(u.Score).Append(',').Append(u.ScoreLastWeek)
+                  .Append(',').Append(u.SystemReset).Append(',').Append(u.UData).Append('\n');
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            File.WriteAllText(file, sb.ToString());
         }
 
         public void Start()
@@ -135,15 +165,15 @@ namespace ScoreServer
                         {
                             if (p["type"] != "fb") return Result(100, "");
                             u.Name = p["name"] ?? u.Name;
-                            return Result(0, "");
+                            return Changed();
                         }
                         users.Add(new User { Id = id, Name = p["name"] ?? "" });
-                        return Result(0, "");
+                        return Changed();
                     case "set_score.php":
                         int score;
                         if (u == null || !int.TryParse(p["score"], out score)) return Result(200, "");
                         u.Score = score;
-                        return Result(0, "");
+                        return Changed();
                     case "get_score.php":
                         var sb = new StringBuilder();
                         if (u != null)
@@ -159,7 +189,7 @@ namespace ScoreServer
                     case "set_user_data.php":
                         if (u == null) return Result(200, "");
                         u.UData = p["udata"];
-                        return Result(0, "");
+                        return Changed();
                     default:
                         return null;
                 }
@@ -179,6 +209,7 @@ namespace ScoreServer
         User Find(string id) => string.IsNullOrEmpty(id) ? null : users.Find(x => x.Id == id);
         int Rank(int score) => 1 + users.Count(x => x.Score > score);
         static string Esc(string s) => SecurityElement.Escape(s ?? "");
+        string Changed() { Save(); return Result(0, ""); }
         static string Result(int code, string rest) => "<result><rt_code>" + code + "</rt_code>" + rest + "</result>";
     }
 }

@@ -24,7 +24,7 @@ namespace UnityEngine
 
 		public static int frameCount { get; private set; }
 		public static string sceneName { get; private set; }
-		public static bool quitRequested { get; internal set; }
+		public static bool quitRequested { get; private set; }
 		/// <summary>Where the engine's own lines go (scene loads, Debug.Log, Android calls, HTTP).</summary>
 		public static Action<string> Output = Console.WriteLine;
 
@@ -68,9 +68,15 @@ namespace UnityEngine
 			List<Component> woken = building;
 			building = null;
 			foreach (Component c in woken) Added(c);
-			int level = sceneOrder.IndexOf(name);
-			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && go.activeInHierarchy) go.SendMessage("OnLevelWasLoaded", level, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>The app quits as Unity's does: OnApplicationQuit to every script, then the prefs saved.</summary>
+		public static void Quit()
+		{
+			if (quitRequested) return;
+			quitRequested = true;
+			Broadcast("OnApplicationQuit", null);
+			PlayerPrefs.Save();
 		}
 
 		/// <summary>One frame: time moves on, then Start, Update, OnGUI, coroutines, animations,
@@ -120,6 +126,8 @@ namespace UnityEngine
 				string name = pendingScene;
 				pendingScene = null;
 				LoadScene(name);
+				// As in Unity, after a LoadLevel only, not for the scene the app starts in.
+				Broadcast("OnLevelWasLoaded", sceneOrder.IndexOf(name));
 			}
 		}
 

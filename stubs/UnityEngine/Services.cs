@@ -69,7 +69,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
 		public static bool CanStreamedLevelBeLoaded(string name) { return Engine.HasScene(name); }
-		public static void Quit() { Engine.quitRequested = true; Engine.Output("application: quit"); }
+		public static void Quit() { Engine.Output("application: quit"); Engine.Quit(); }
 
 		/// <summary>Writes a PNG of the (unrendered, blank) screen into the data folder.</summary>
 		public static void CaptureScreenshot(string fileName)
