@@ -65,9 +65,10 @@ public class FacebookTests
 		Assert.Equal("1001", PlayerPrefs.GetString("ID"));
 		Assert.Equal("1001", StaticFacebookInfo.m_strMyID);
 		Assert.Equal("Ann", StaticFacebookInfo.m_strMyName);
-		Assert.Equal(-1, PlayerPrefs.GetInt("USE_FACEBOOK"));
+		Assert.Equal(0, PlayerPrefs.GetInt("USE_FACEBOOK"));
 
 		EnterHub(shell);
+		Assert.Equal(-1, PlayerPrefs.GetInt("USE_FACEBOOK"));
 		Assert.Equal(new[] { "1002", "1001", "1003" }, System.Array.ConvertAll(StaticFacebookInfo.m_fiFriendList, f => f.m_strID));
 		Assert.Equal("result", Engine.sceneName);
 		Assert.Equal(new[] { "Bob 5000 1st bg_item ttPhotoDefault", "Ann 3000 2st bg_item_me ttPhotoDefault", "Cid 1000 3st bg_item ttPhotoDefault" }, Rows());
@@ -89,6 +90,17 @@ public class FacebookTests
 		Engine.Frames(3);
 		Assert.Equal("Ann - 90, Bob - 70, Cid - 20, ", TestHost.Label("lbFriendInfo"));
 		Assert.Equal("1001 - Ann4090", TestHost.Label("lbInfo"));
+	}
+
+	[Fact]
+	public void AUserWithNoFacebookScoreYetListsHerFriendsAndOpensTheFriendsRanking()
+	{
+		FacebookProfile p = Profile();
+		p.scores.Remove("1001");
+		EnterHub(Login(p));
+		Assert.Equal(new[] { "1002", "1001", "1003" }, System.Array.ConvertAll(StaticFacebookInfo.m_fiFriendList, f => f.m_strID));
+		Assert.Equal(3, Rows().Count);
+		Assert.Empty(TestHost.Exceptions);
 	}
 
 	[Fact]

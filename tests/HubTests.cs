@@ -46,15 +46,15 @@ public class HubTests
 	}
 
 	[Fact]
-	public void ATakenIdIsNotKeptAndTheWholeBoardIsShownWithNoRowMine()
+	public void ATakenIdIsNotKeptAndAFreeOneThenShowsEachPlayerOnce()
 	{
 		Host.Shell shell = TestHost.Start("result", "LoadGame i -1", Board);
 		TypeId(shell, "bob");
 		Assert.Equal("", PlayerPrefs.GetString("ID"));
 		Assert.Equal("That ID is taken.", TestHost.Label("lbFinishUpgrade"));
-		Assert.Equal(4, Rows().Count);
-		Assert.DoesNotContain(Rows(), r => r.EndsWith("bg_item_me"));
 		Assert.Equal("", TestHost.Label("lbMyOrder"));
+		TypeId(shell, "eve");
+		Assert.Equal(new[] { "ann 5000 1st bg_item", "cid 3000 2st bg_item", "bob 3000 2st bg_item", "dan 100 4 alpha bg_item", "eve 0 5 alpha bg_item_me" }, Rows());
 	}
 
 	static List<string> Rows()
@@ -81,11 +81,13 @@ public class HubTests
 	}
 
 	[Fact]
-	public void ABetterLocalBestIsPushedBeforeTheBoardIsShown()
+	public void ABetterLocalBestIsPushedBeforeTheBoardIsShownAndTheWeeklyResetStillOpensItsDialog()
 	{
-		TestHost.Start("result", "ID s bob\nLoadGame i -1\nBEST_SCORE i 3500", Board);
+		TestHost.Start("result", "ID s bob\nLoadGame i -1\nBEST_SCORE i 3500", Board.Replace("bob,bob,3000,100,0", "bob,bob,3000,100,1"));
 		Engine.Frames(8);
 		Assert.Equal(new[] { "ann 5000 1st bg_item", "bob 3500 2st bg_item_me", "cid 3000 3st bg_item", "dan 100 4 alpha bg_item" }, Rows());
 		Assert.Equal("2", TestHost.Label("lbMyOrder"));
+		Assert.Equal("show", TestHost.Played("goFinalRankingDialog"));
+		Assert.Empty(TestHost.Exceptions);
 	}
 }

@@ -6,7 +6,7 @@ using Xunit;
 
 public class InGameTests
 {
-	/// <summary>A round past its count, with the agility the hub's first level gives, so the player can turn.</summary>
+	/// <summary>A round past its count, with an agility of 6, so the player can turn.</summary>
 	static Host.Shell Round(string prefs = "")
 	{
 		Host.Shell shell = TestHost.Start("ingame", "AGILITY_ITEM f 6\n" + prefs);
@@ -194,22 +194,25 @@ public class InGameTests
 	}
 
 	[Theory]
-	[InlineData(1000, 30000)]
-	[InlineData(50000, 50000)]
-	public void TimeOverAfterTheTimersSixtySecondsSavesTheScoreAndBestThenOpensTheResultFiftyFramesLater(int best, int newBest)
+	[InlineData(10, 22)]
+	[InlineData(50, 50)]
+	public void TimeOverAfterTheTimersSixtySecondsSavesTheScoreThenTheResultFiftyFramesLaterTakesANewBest(int best, int newBest)
 	{
-		Host.Shell shell = Round("BEST_SCORE i " + best);
-		Quiz(shell, 4);
+		Host.Shell shell = Round("BEST_SCORE i " + best + "\nTOTAL_BEST_SCORE i " + best);
+		typeof(InGame).GetField("m_fScore", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(TestHost.Get<InGame>("InGame"), 22f);
 		shell.Run("wait 60");
 		Assert.Null(Sprite("goTimeOver"));
 		Assert.True(Until(() => Sprite("goTimeOver") == "txt_timeover", 180));
-		Assert.Equal(30000, PlayerPrefs.GetInt("SCORE"));
-		Assert.Equal(newBest, PlayerPrefs.GetInt("BEST_SCORE"));
+		Assert.Equal(22, PlayerPrefs.GetInt("SCORE"));
+		Assert.Equal(best, PlayerPrefs.GetInt("BEST_SCORE"));
 		shell.Run("frames 49");
 		Assert.Equal("ingame", Engine.sceneName);
 		shell.Run("frames 1");
 		Assert.Equal("result", Engine.sceneName);
 		Assert.Equal(ResultType.Result, result.ResultSceneType);
+		shell.Run("frames 1");
+		Assert.Equal(newBest, PlayerPrefs.GetInt("BEST_SCORE"));
+		Assert.Equal(newBest, PlayerPrefs.GetInt("TOTAL_BEST_SCORE"));
 	}
 
 	[Fact]
@@ -255,5 +258,11 @@ public class InGameTests
 		int from = Score;
 		shell.Run("frames 20");
 		Assert.InRange(Score - from, perFrame * 20 - 1, perFrame * 20 + 1);
+		// Let go: the critical ends in Idle, and the next hold turns again.
+		shell.Run("release");
+		Assert.True(Until(() => Player == JaesuState.Idle, 120));
+		shell.Run("press goEffect");
+		shell.Run("frames 5");
+		Assert.Equal(JaesuState.NormalBackCheatTurnning, Player);
 	}
 }

@@ -108,6 +108,7 @@ public class RoundTripTests
 		Assert.False(TestHost.Find("goBtMain").activeSelf);
 		Engine.Frames(400);
 		Assert.Equal(5004, TestHost.Get<BelnoniaTextureNum>("goResultScore").m_nNumber);
+		Assert.Equal(5, TestHost.Get<BelnoniaTextureNum>("goCurruntLevelPer").m_nNumber);
 		Assert.True(TestHost.Find("goBtMain").activeSelf);
 		Assert.True(TestHost.Find("goBtReady").activeSelf);
 		Assert.Equal("show", TestHost.Played("goNewRecord"));
@@ -150,6 +151,8 @@ public class RoundTripTests
 		TestHost.Start("result", "ID s bob\nTIMEITEM i 5\nGETITEM_TIME s " + (TestHost.Now() - 6000), Bob);
 		Assert.Equal(5, PlayerPrefs.GetInt("TIMEITEM"));
 		Assert.Equal("textureMax", TestHost.Texture("goTimeItemMax"));
+		Engine.Frames(2);
+		Assert.Contains("goOverMaxCountNum: number (hidden)", Host.Shell.Show());
 	}
 
 	[Fact]

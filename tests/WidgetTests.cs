@@ -165,17 +165,21 @@ public class WidgetTests
 	}
 
 	[Fact]
-	public void TouchObjectsCallTheirDelegateOrSendToTheirTargetAndTheOneClickOneActsOnce()
+	public void TouchObjectsCallTheirDelegateOrSendToTheirTargetAndOneClickOnesActOnceOnDownOrUp()
 	{
 		Host.Shell shell = TestHost.Start("test");
 		List<string> logs = Logs();
 		shell.Run("tap touchObject");
-		Assert.Equal(new[] { "Touch Up" }, logs);
+		shell.Run("tap touchObject");
+		Assert.Equal(new[] { "Touch Up", "Touch Up" }, logs);
+		TestHost.Get<NGUITouchObject>("touchSend").m_bJustOneClick = true;
 		shell.Run("tap touchSend");
 		Assert.Equal(576 - 2000, At("layoutOne").y);
 		shell.Run("tap touchOnce");
 		Assert.Equal(576, At("layoutOne").y);
 		shell.Run("tap touchSend");
+		Assert.Equal(576, At("layoutOne").y);
+		shell.Run("send layoutOne Hide");
 		shell.Run("tap touchOnce");
 		Assert.Equal(576 - 2000, At("layoutOne").y);
 	}
@@ -224,6 +228,8 @@ public class WidgetTests
 			Vector3 step = At("groupItem" + (i - 1)) - At("groupItem" + i);
 			Assert.Equal(column ? new Vector3(0, pitch, 0) : new Vector3(-pitch, 0, 0), step);
 		}
+		// Spread from the scaled margin, the middle one of three sits on the screen's centre line.
+		Assert.Equal(0, column ? At("groupItem1").y : At("groupItem1").x);
 	}
 
 	[Theory]
@@ -397,6 +403,7 @@ public class WidgetTests
 	[Theory]
 	[InlineData("abc")]
 	[InlineData("bob,3000")]
+	[InlineData("5|11|3|5004|5004|1|1|1|0|0|0|bob: a save string of several blocks")]
 	public void AesDecryptsWithItsPasswordAndFailsWithAnother(string text)
 	{
 		string sealedText = Aes.EncryptString(text, "YOUR_AES_KEY_16B");

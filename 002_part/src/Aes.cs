@@ -91,7 +91,9 @@ public class Aes
 		byte[] PlainText = new byte[EncryptedData.Length];
 		
 		// Start decrypting.
-		int DecryptedCount = cryptoStream.Read(PlainText, 0, PlainText.Length);
+		int DecryptedCount = 0, nRead;
+		while((nRead = cryptoStream.Read(PlainText, DecryptedCount, PlainText.Length - DecryptedCount)) > 0)
+			DecryptedCount += nRead;
 		
 		// Close both streams.
 		memoryStream.Close();

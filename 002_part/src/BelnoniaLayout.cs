@@ -187,7 +187,7 @@ public class BelnoniaLayout : MonoBehaviour {
 						CommonAPI.transformScreenToWorldV2
 						(
 							CommonAPI.GetRateXPos(m_nMarginLeft)
-							, CommonAPI.getHeight() - m_nMarginTop - fPitchY * (i+1)
+							, CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - fPitchY * (i+1)
 
 							, m_goGroupItems[i].gameObject
 							, m_mainCamera
@@ -209,7 +209,7 @@ public class BelnoniaLayout : MonoBehaviour {
 						CommonAPI.transformScreenToWorldV2
 						(
 							(CommonAPI.getWidth() / 2) + CommonAPI.GetRateXPos(m_nMarginLeft)
-							, CommonAPI.getHeight() - m_nMarginTop - fPitchY * (i+1)
+							, CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - fPitchY * (i+1)
 
 							, m_goGroupItems[i].gameObject
 							, m_mainCamera
@@ -230,7 +230,7 @@ public class BelnoniaLayout : MonoBehaviour {
 						CommonAPI.transformScreenToWorldV2
 						(
 							CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight)
-							, CommonAPI.getHeight() - m_nMarginTop - fPitchY * (i+1)
+							, CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - fPitchY * (i+1)
 
 							, m_goGroupItems[i].gameObject
 							, m_mainCamera
@@ -253,7 +253,7 @@ public class BelnoniaLayout : MonoBehaviour {
 				{
 					CommonAPI.transformScreenToWorldV2
 					(
-						m_nMarginLeft + fPitchX * (i+1)
+						CommonAPI.GetRateXPos(m_nMarginLeft) + fPitchX * (i+1)
 						, CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop)
 
 						, m_goGroupItems[i].gameObject
@@ -274,7 +274,7 @@ public class BelnoniaLayout : MonoBehaviour {
 				{
 					CommonAPI.transformScreenToWorldV2
 					(
-						m_nMarginLeft + fPitchX * (i+1)
+						CommonAPI.GetRateXPos(m_nMarginLeft) + fPitchX * (i+1)
 						, CommonAPI.getHeight() / 2 - CommonAPI.GetRateYPos(m_nMarginTop)
 
 						, m_goGroupItems[i].gameObject
@@ -295,7 +295,7 @@ public class BelnoniaLayout : MonoBehaviour {
 				{
 					CommonAPI.transformScreenToWorldV2
 					(
-						m_nMarginLeft + fPitchX * (i+1)
+						CommonAPI.GetRateXPos(m_nMarginLeft) + fPitchX * (i+1)
 						, CommonAPI.GetRateYPos(m_nMarginBottom)
 
 						, m_goGroupItems[i].gameObject

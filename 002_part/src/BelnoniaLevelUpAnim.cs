@@ -159,7 +159,7 @@ public class BelnoniaLevelUpAnim : MonoBehaviour {
 			m_goLevel.GetComponent<BelnoniaTextureNum>().m_nNumber = nLevel;
 
 			nLevelPer = 0;
-			while(nLevelPer < nNewLevelPer)
+			while(nLevelPer <= nNewLevelPer)
 			{
 				m_goCurruntLevelPer.GetComponent<BelnoniaTextureNum>().m_nNumber = nLevelPer;
 				m_goCurruntLevelPerGage.GetComponent<BelnoniaGageTimer>().setCurrentTime(nLevelPer);
@@ -171,7 +171,7 @@ public class BelnoniaLevelUpAnim : MonoBehaviour {
 		}
 		else
 		{
-			while(nLevelPer < nNewLevelPer)
+			while(nLevelPer <= nNewLevelPer)
 			{
 				m_goCurruntLevelPer.GetComponent<BelnoniaTextureNum>().m_nNumber = nLevelPer;
 				m_goCurruntLevelPerGage.GetComponent<BelnoniaGageTimer>().setCurrentTime(nLevelPer);

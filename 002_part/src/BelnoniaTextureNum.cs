@@ -518,6 +518,7 @@ public class BelnoniaTextureNum : MonoBehaviour
 	
 	public void Hide()
 	{
+		m_nNumber = -1;
 		if(m_goFirst != null)
 		{
 			m_goFirst.renderer.material.SetTexture("_MainTex", m_textureBlank);

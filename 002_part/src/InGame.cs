@@ -697,10 +697,6 @@ public class InGame : MonoBehaviour {
 				// score is cut to an int here.
 				PlayerPrefs.SetInt("SCORE", (int)m_fScore);
 				
-				if(m_fScore > PlayerPrefs.GetInt("BEST_SCORE")){
-					PlayerPrefs.SetInt("BEST_SCORE", (int)m_fScore);
-				}
-				
 				
 				Pause(false);
 				soundBG.Play(0, 3, false, false, 1.0f);
@@ -751,8 +747,7 @@ public class InGame : MonoBehaviour {
 		yield return null;
 		while(true){
 
-			// Caught-by-proctor ending waits 3.68 s before freezing the game. Unlike GameEnd, it
-			// does not update BEST_SCORE.
+			// Caught-by-proctor ending waits 3.68 s before freezing the game.
 			if(Time.time - fStartTime > 3.68f){
 				PlayerPrefs.SetInt("SCORE", (int)m_fScore);
 				Pause(false);

@@ -104,6 +104,7 @@ public class JaesuMovement : MonoBehaviour {
 	{
 		if (m_goCheatingPos != null && m_goCheatingPos.Length > 0) {
 			transform.position = m_goCheatingPos [0].transform.position;
+			fDegree = -90;
 			gameObject.transform.rotation = Quaternion.Euler (0, -90, 0);
 			GetComponent<BelnoniaFollower> ().HideTexture ();
 		}

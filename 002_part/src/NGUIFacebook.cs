@@ -14,7 +14,7 @@ public class NGUIFacebook : MonoBehaviour
 {
 	private string m_strUserID = string.Empty;
 	private string m_strUserName = string.Empty;
-	private string m_strUserScore = string.Empty;
+	private string m_strUserScore = "0";
 	
 	private Dictionary< string, FriendsInfo > m_dicFriends = new Dictionary< string, FriendsInfo >();
 	private long lFriendCount;

@@ -33,7 +33,6 @@ public class NGUIFacebookUIManager : MonoBehaviourGUI
 		lbInfo.text = m_nguiFacebook.GetUserID() + " - " + m_nguiFacebook.GetUserName();
 		PlayerPrefs.SetString("ID", StaticFacebookInfo.m_strMyID = m_nguiFacebook.GetUserID());
 		StaticFacebookInfo.m_strMyName = m_nguiFacebook.GetUserName();
-		PlayerPrefs.SetInt("USE_FACEBOOK", -1);
 	}
 	
 	
@@ -66,6 +65,7 @@ public class NGUIFacebookUIManager : MonoBehaviourGUI
 			System.Array.Sort(fi, (user1, user2)=>long.Parse(user1.m_strScore).CompareTo(long.Parse(user2.m_strScore))); 
 			System.Array.Reverse(fi);
 			StaticFacebookInfo.m_fiFriendList = fi;
+			PlayerPrefs.SetInt("USE_FACEBOOK", -1);
 			
 			for (int i = 0; i < fi.Length; i++) 
 			{

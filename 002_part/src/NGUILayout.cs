@@ -99,7 +99,7 @@ public class NGUILayout : MonoBehaviour
 					{
 						// Items are placed downward from the top, one step per index, so item 0 is
 						// nearest the top margin.
-						CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), (float)CommonAPI.getHeight() - (float)m_nMarginTop - num2 * (float)(i + 1), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
+						CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - num2 * (float)(i + 1), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
 					}
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Center)
@@ -108,7 +108,7 @@ public class NGUILayout : MonoBehaviour
 					float num4 = num3 / (float)(m_goGroupItems.Length + 1);
 					for (int j = 0; j < m_goGroupItems.Length; j++)
 					{
-						CommonAPI.transformScreenToWorldV2((float)CommonAPI.getWidth() / 2f + (float)CommonAPI.GetRateXPos(m_nMarginLeft), (float)CommonAPI.getHeight() - (float)m_nMarginTop - num4 * (float)(j + 1), m_goGroupItems[j].gameObject, m_mainCamera, m_objectCenterPointPos);
+						CommonAPI.transformScreenToWorldV2((float)CommonAPI.getWidth() / 2f + (float)CommonAPI.GetRateXPos(m_nMarginLeft), (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - num4 * (float)(j + 1), m_goGroupItems[j].gameObject, m_mainCamera, m_objectCenterPointPos);
 					}
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Right)
@@ -117,7 +117,7 @@ public class NGUILayout : MonoBehaviour
 					float num6 = num5 / (float)(m_goGroupItems.Length + 1);
 					for (int k = 0; k < m_goGroupItems.Length; k++)
 					{
-						CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), (float)CommonAPI.getHeight() - (float)m_nMarginTop - num6 * (float)(k + 1), m_goGroupItems[k].gameObject, m_mainCamera, m_objectCenterPointPos);
+						CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - num6 * (float)(k + 1), m_goGroupItems[k].gameObject, m_mainCamera, m_objectCenterPointPos);
 					}
 				}
 			}
@@ -129,7 +129,7 @@ public class NGUILayout : MonoBehaviour
 				float num8 = num7 / (float)(m_goGroupItems.Length + 1);
 				for (int l = 0; l < m_goGroupItems.Length; l++)
 				{
-					CommonAPI.transformScreenToWorldV2((float)m_nMarginLeft + num8 * (float)(l + 1), (float)CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[l].gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2((float)CommonAPI.GetRateXPos(m_nMarginLeft) + num8 * (float)(l + 1), (float)CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[l].gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 			else if (m_VerticalAlign == VerticalAlignType.Center)
@@ -138,7 +138,7 @@ public class NGUILayout : MonoBehaviour
 				float num10 = num9 / (float)(m_goGroupItems.Length + 1);
 				for (int m = 0; m < m_goGroupItems.Length; m++)
 				{
-					CommonAPI.transformScreenToWorldV2((float)m_nMarginLeft + num10 * (float)(m + 1), (float)CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[m].gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2((float)CommonAPI.GetRateXPos(m_nMarginLeft) + num10 * (float)(m + 1), (float)CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[m].gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 			else if (m_VerticalAlign == VerticalAlignType.Bottom)
@@ -147,7 +147,7 @@ public class NGUILayout : MonoBehaviour
 				float num12 = num11 / (float)(m_goGroupItems.Length + 1);
 				for (int n = 0; n < m_goGroupItems.Length; n++)
 				{
-					CommonAPI.transformScreenToWorldV2((float)m_nMarginLeft + num12 * (float)(n + 1), CommonAPI.GetRateYPos(m_nMarginBottom), m_goGroupItems[n].gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2((float)CommonAPI.GetRateXPos(m_nMarginLeft) + num12 * (float)(n + 1), CommonAPI.GetRateYPos(m_nMarginBottom), m_goGroupItems[n].gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 		}

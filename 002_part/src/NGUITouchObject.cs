@@ -80,10 +80,10 @@ public class NGUITouchObject : MonoBehaviour
                 // child or a collider in front is ignored.
                 if (Object == hits.transform)
                 {					
-					m_bJustOneClicked = true;
 					m_bClicked = true;
 					if(!m_bUseUp)
 					{
+						m_bJustOneClicked = true;
 						// When no delegate is assigned, calling it throws and the catch falls back
 						// to SendMessage with functionDownName; the sound plays either way.
 						try
@@ -126,6 +126,7 @@ public class NGUITouchObject : MonoBehaviour
                 {
 					if(m_bUseUp)
 					{
+						m_bJustOneClicked = true;
 						try
 					    {						
 							if(!m_bHaveMoveScene)

@@ -72,6 +72,7 @@ public class Ranking : MonoBehaviour {
 					m_db.GET(m_strGetMyAllScoreUrl + strID, 2);
 					
 					Debug.Log (nodes.Item (0).InnerXml);
+					return;
 				}
 				else if(nodes.Item (0).InnerXml == "100")
 				{

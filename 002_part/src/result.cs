@@ -551,7 +551,7 @@ public class result : MonoBehaviour
 						m_ipIDInput.enabled = true;
 						m_shInputLoading.Hide(false);
 
-						if(PlayerPrefs.GetInt("LoadGame") < 0) {
+						if(PlayerPrefs.GetInt("LoadGame") < 0 && nodeList.Item(0).InnerXml == "0") {
 							m_ranking.SetNewRanking();
 						}
 					}
