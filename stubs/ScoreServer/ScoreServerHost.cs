@@ -32,11 +32,12 @@ namespace ScoreServer
         public string Url { get; private set; }
 
         /// <summary>The table is kept in file (the seed's form, the stored udata last), read here
-        /// and written on each change; null keeps it in memory.</summary>
-        public ScoreServerHost(string file = null)
+        /// and written on each change.</summary>
+        public ScoreServerHost(string file)
         {
             this.file = file;
-            if (file != null && File.Exists(file)) Read(file, true);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            if (File.Exists(file)) Read(file, true);
         }
 
         /// <summary>Adds the seed's rows, replacing users of the same ID.</summary>
@@ -72,12 +73,10 @@ namespace ScoreServer
         // Called under the gate after each change.
         void Save()
         {
-            if (file == null) return;
             var sb = new StringBuilder();
             foreach (User u in users)
                 sb.Append(u.Id).Append(',').Append(u.Name).Append(',').Append(u.Score).Append(',').Append(u.ScoreLastWeek)
                   .Append(',').Append(u.SystemReset).Append(',').Append(u.UData).Append('\n');
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
             File.WriteAllText(file, sb.ToString());
         }
 
