@@ -78,6 +78,31 @@ public class HubTests
 		Assert.Equal(new[] { "ann 5000 1st bg_item", "cid 3000 2st bg_item", "bob 3000 2st bg_item_me", "dan 100 4 alpha bg_item" }, Rows());
 		Assert.Equal("3000", TestHost.Label("lbMyScore"));
 		Assert.Equal("2", TestHost.Label("lbMyOrder"));
+		TestHost.Get<Ranking>("Ranking").SetNewRanking();
+		Engine.Frames(5);
+		Assert.Equal(4, StaticFacebookInfo.m_LocalServerList.Length);
+	}
+
+	[Fact]
+	public void WithTheServerDownTheBoardStopsLoadingAndAnIdOrAStartCanBeTriedAgain()
+	{
+		Host.Shell shell = TestHost.Start("result", "ID s bob\nLoadGame i -1", Board, setup: () => TestHost.Server.Dispose());
+		Engine.Frames(5);
+		Assert.False(TestHost.Find("Ranking/spLoading").activeSelf);
+		Assert.Empty(TestHost.Exceptions);
+		List<string> saves = new List<string>();
+		Engine.Output = s => { if (s.Contains("set_user_data")) saves.Add(s); };
+		shell.Run("tap goBtRankingReady");
+		for (int i = 0; i < 2; i++)
+		{
+			shell.Run("tap goBtReadyStart");
+			Engine.Frames(3);
+		}
+		Assert.Equal(2, saves.Count);
+		shell = TestHost.Start("result", "LoadGame i -1", null, setup: () => TestHost.Server.Dispose());
+		TypeId(shell, "bob");
+		Assert.True(TestHost.Get<UIInput>("ipIDInput").enabled);
+		Assert.True(TestHost.Get<UIButton>("btInputID").enabled);
 	}
 
 	[Fact]

@@ -79,10 +79,14 @@ public class InGameTests
 		Assert.Equal(name, TestHost.Label("lbName"));
 	}
 
-	[Fact]
-	public void HoldingTheTouchAreaTurnsThePlayerThenScoresWithAComboTickEveryHalfSecondAndAGrowingGauge()
+	[Theory]
+	[InlineData("AGILITY_ITEM f 6")]
+	[InlineData("")]
+	public void HoldingTheTouchAreaTurnsThePlayerThenScoresWithAComboTickEveryHalfSecondAndAGrowingGauge(string agility)
 	{
-		Host.Shell shell = Round();
+		// With no stored agility the player turns at the inspector's speed.
+		Host.Shell shell = TestHost.Start("ingame", agility);
+		shell.Run("wait 4.1");
 		shell.Run("press goEffect");
 		shell.Run("frames 1");
 		Assert.Equal(JaesuState.NormalBackCheatTurnning, Player);
@@ -243,6 +247,23 @@ public class InGameTests
 		Assert.True(Until(() => proctor.GetComponent<ProctorMovement>().State == ProcterMoveDirection.Freeze));
 		Assert.InRange(proctor.position.x, from, to);
 		Assert.Equal(GameState.Normal, InGame.GAME_STATE);
+	}
+
+	[Fact]
+	public void WhenTheWarningEndsTheProctorLeavesItsPaceForTheComboBandsEvenInTheSameBand()
+	{
+		Round();
+		FieldInfo pace = typeof(ProctorMovement).GetField("m_fMoveX", BindingFlags.NonPublic | BindingFlags.Instance);
+		ProctorMovement proctor = TestHost.Get<ProctorMovement>("goProctor");
+		TestHost.Get<BelnoniaGageTimer>("goComboGage").addingGage(0.5f);
+		InGame.m_fComboPoint = 7;
+		Engine.Frame();
+		InGame.GAME_STATE = GameState.Warning;
+		Engine.Frame();
+		Assert.Equal(8f, pace.GetValue(proctor));
+		InGame.GAME_STATE = GameState.Play;
+		Engine.Frame();
+		Assert.InRange((float)pace.GetValue(proctor), 1.8f, 2.3f);
 	}
 
 	[Theory]

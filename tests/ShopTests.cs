@@ -59,6 +59,12 @@ public class ShopTests
 		shell.Run("send ItemMgr OnClickedBuy");
 		Assert.Equal("show", TestHost.Played("goBuySsainpenDialog"));
 		Assert.Equal(ResultType.BuySsainpen, result.ResultSceneType);
+		shell.Run("send ItemMgr OnClickItemSix");
+		shell.Run("send ItemMgr OnClickItemSix");
+		shell.Run("send ItemMgr OnClickedBuy");
+		shell.Run("send ItemMgr OnClickedCancel");
+		shell.Run("send ItemMgr OnClickItemSix");
+		Assert.Equal("Buy item by 50 pens", TestHost.Label("ItemMgr/lbDialogTitle"));
 	}
 
 	[Fact]

@@ -610,10 +610,6 @@ public class ItemMgr : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// On the first tap this also prepares the dialog text. The second tap only opens the dialog,
-    /// so the text set here is the text it shows.
-    /// </summary>
     public void OnClickItemSix()
     {
         m_bDialogIsBuy = true;
@@ -621,6 +617,13 @@ public class ItemMgr : MonoBehaviour
         if (m_bClicked[5] == false)
         {
             soundNormal.Play(0, 6, false, false, 1f, 1f);
+            m_lbTitle.text = textMgr.GetText(5);
+            m_lbContents.text = textMgr.GetText(11);
+
+            SetTrue(5);
+        }
+        else
+        {
             if (CommonStaticData.LANGUAGE_TYPE == 1)
             {
                 m_lbDialogTitle.text = textMgr.GetText(12) + " " +
@@ -632,13 +635,6 @@ public class ItemMgr : MonoBehaviour
                 m_lbDialogTitle.text = textMgr.GetText(27) + "item by " +
                         m_nEtcItemPrice[2].ToString() + " " + textMgr.GetText(14);
             }
-            m_lbTitle.text = textMgr.GetText(5);
-            m_lbContents.text = textMgr.GetText(11);
-
-            SetTrue(5);
-        }
-        else
-        {
             m_goAlertDialog.animation.Play("pauseIn");
             m_goBlackBG.animation.Play("ShowBlackBG");
 

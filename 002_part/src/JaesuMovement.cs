@@ -43,9 +43,8 @@ public class JaesuMovement : MonoBehaviour {
 	private float fDegree = -90.0f;
 
 	void Start () {
-		// Overrides the inspector default; an unset key reads as 0, which leaves the turn states
-		// unable to advance fVertex while held.
-		m_fTurnningSpeed = PlayerPrefs.GetFloat ("AGILITY_ITEM");
+		// Overrides the inspector default once the item shop has stored a value.
+		m_fTurnningSpeed = PlayerPrefs.GetFloat ("AGILITY_ITEM", m_fTurnningSpeed);
 
 		if (InGame.HAVE_MONEY_SHIELD_ITEM) {
 			m_vOriginalShieldPos = new Vector3 (0, 0, 32);

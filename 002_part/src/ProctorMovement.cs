@@ -297,8 +297,9 @@ public class ProctorMovement : MonoBehaviour {
 			m_fRightStartX = m_goRightStartPosWarning.transform.position.x;
 			m_fLeftStartX = m_goLeftStartPosWarning.transform.position.x;
 			
-			// The combo-band flags are not cleared here, so after Warning ends the last band's
-			// rolled values stay until a different band is entered.
+			// The combo-band flags are cleared, so when Warning ends the current band rolls its
+			// values again instead of keeping the warning's.
+			m_bLevel[0] = m_bLevel[1] = m_bLevel[2] = m_bLevel[3] = m_bLevel[4] = m_bLevel[5] = m_bLevel[6] = m_bLevel[7] = m_bLevel[8] = false;
 			m_goWow.GetComponent<BelnoniaBlinkObject>().SetDoBlink();	
 			
 			m_fTurnningSpeed = m_fTurnningWarningSpeed;

@@ -41,6 +41,7 @@ public class Ranking : MonoBehaviour {
 	public void SetNewRanking() {
 		
 		m_db.OnRequestFinishMethod = OnRequestFinish;
+		m_ltFriendsInfo.Clear();
 		
 		string strID = PlayerPrefs.GetString ("ID");
 		
@@ -56,6 +57,12 @@ public class Ranking : MonoBehaviour {
 	}
 	
 	private void OnRequestFinish(int nType, bool bSuccess, WWW www) {
+		
+		if(!bSuccess)
+		{
+			m_spLoading.Hide(false);
+			return;
+		}
 		
 		XmlDocument xmlDoc = XmlParser.loadXml(www.text);
 		XmlElement xmlRoot = xmlDoc.DocumentElement;

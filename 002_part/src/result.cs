@@ -633,6 +633,15 @@ public class result : MonoBehaviour
             }
         }
         else {
+            // The request never reached the server: the ID can be sent again, and so can the start.
+            if(nType == 0) {
+                m_btInputID.enabled = true;
+                m_ipIDInput.enabled = true;
+                m_shInputLoading.Hide(false);
+            }
+            else if(nType == 2) {
+                m_bPressGoInGame = false;
+            }
         }
     }
 
