@@ -119,6 +119,18 @@ public class RoundTripTests
 	}
 
 	[Fact]
+	public void AGainAcrossTwoLevelsRaisesTheSavedLevelByTwo()
+	{
+		TestHost.Start("result", "ID s bob\nSCORE i 200000\nLEVEL i 1\nBEST_SCORE i 900000\nTIMEITEM i 5",
+			Bob, setup: () => result.ResultSceneType = ResultType.Result);
+		Assert.Equal(48, PlayerPrefs.GetInt("LEVEL_POINT"));
+		Engine.Frames(400);
+		Assert.Equal(3, PlayerPrefs.GetInt("LEVEL"));
+		Assert.Equal(3, TestHost.Get<BelnoniaTextureNum>("goLevel").m_nNumber);
+		Assert.Equal(45, TestHost.Get<BelnoniaTextureNum>("goCurruntLevelPer").m_nNumber);
+	}
+
+	[Fact]
 	public void AScoreBelowTheBestKeepsTheBestAndTheLevelWithinItsBand()
 	{
 		TestHost.Start("result", "ID s bob\nSCORE i 500\nLEVEL i 1\nBEST_SCORE i 9000\nTIMEITEM i 3",

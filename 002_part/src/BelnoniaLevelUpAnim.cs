@@ -133,8 +133,7 @@ public class BelnoniaLevelUpAnim : MonoBehaviour {
 		yield return null;
 		
 		// When the new total falls in a later level, the gauge fills to 100, the level goes up by
-		// one and is saved, and then it fills again from 0. Only one level-up happens even if
-		// several levels were crossed.
+		// the levels crossed and is saved, and then it fills again from 0.
 		if(nNewCount > nCount)
 		{
 			while(nLevelPer < nTempLevelPer)
@@ -148,7 +147,7 @@ public class BelnoniaLevelUpAnim : MonoBehaviour {
 			}
 
 			int nLevel = PlayerPrefs.GetInt("LEVEL");
-			++nLevel;
+			nLevel += nNewCount - nCount;
 			PlayerPrefs.SetInt ("LEVEL", nLevel);
 			PlayerPrefs.Save();
 			

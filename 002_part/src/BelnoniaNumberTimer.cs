@@ -219,6 +219,7 @@ public class BelnoniaNumberTimer : MonoBehaviour {
 				
 				m_bStart = true;
 				m_lStartTime = BelnoniaGetUseTimeItem.GetCurrentTime();
+				m_fTimeDifficultTerm = Time.time;
 			}
 			
 		}else{
@@ -286,9 +287,7 @@ public class BelnoniaNumberTimer : MonoBehaviour {
 					m_nPastTime = (int)passedTime;
 					setNumberTexture ((int)(m_fPlayTimeOrTotalScore - passedTime));	// 数値を表示
 					
-					// Difficulty timing always uses Time.time, even in real-time mode, and
-					// m_fTimeDifficultTerm is set only by Start and the float paths, so the first
-					// step here can come early.
+					// Difficulty timing always uses Time.time, even in real-time mode.
 					if(Time.time - m_fTimeDifficultTerm > m_fDifficultSendingTerm){	// 時間感知
 						
 						m_fTimeDifficultTerm = Time.time;
@@ -420,6 +419,7 @@ public class BelnoniaNumberTimer : MonoBehaviour {
 
 		m_fStartTime = Time.time;
 		m_fTimeDifficultTerm = Time.time;
+		m_fDifficult = 0;
 		
 		m_bStart = true;		// ゲーム開始したかを判定
 	}
@@ -442,6 +442,7 @@ public class BelnoniaNumberTimer : MonoBehaviour {
 		m_fStartTime = Time.time - fMinersTime;
 		
 		m_fTimeDifficultTerm = Time.time - fMinersTime;
+		m_fDifficult = 0;
 		
 		m_bStart = true;		// ゲーム開始したかを判定
 		
@@ -459,8 +460,9 @@ public class BelnoniaNumberTimer : MonoBehaviour {
 			m_goColon.renderer.material.SetTexture("_MainTex", m_textureColon);
 		}
 		
-		// Only the real-time start is set here; the difficulty stamp stays unchanged.
 		m_lStartTime = BelnoniaGetUseTimeItem.GetCurrentTime() - lMinersTime;
+		m_fTimeDifficultTerm = Time.time - lMinersTime;
+		m_fDifficult = 0;
 		
 		m_bPlaySound = false;
 

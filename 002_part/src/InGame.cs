@@ -973,11 +973,9 @@ public class InGame : MonoBehaviour {
 				}
 				
 			}else{
-				// The critical lucky branch multiplies by m_fBaseScore twice, so with base 0.5 and
-				// combo 10 it adds 17.5 on top of fCriticalPoint.
 				if(Random.Range(1, 100) == 1){
-					m_fScore += fCriticalPoint + (m_fComboPoint * m_fBaseScore * m_fBaseScore * 7);
-					m_fTenScore += fCriticalPoint + (m_fComboPoint * m_fBaseScore * m_fBaseScore * 7);
+					m_fScore += fCriticalPoint + (m_fComboPoint * m_fBaseScore * 7);
+					m_fTenScore += fCriticalPoint + (m_fComboPoint * m_fBaseScore * 7);
 				}else{
 					m_fScore += fCriticalPoint + (m_fComboPoint * 3);
 					m_fTenScore += fCriticalPoint + (m_fComboPoint * 3);
@@ -1589,11 +1587,12 @@ public class InGame : MonoBehaviour {
 					
 					m_goComboGage.GetComponent<BelnoniaGageTimer>().addingGage(-1);
 					
-					// The penalty is applied only if the score stays at or above 0.
+					// The penalty takes the score down to 0 at most.
 					if(m_fScore - m_fPenaltySocre >= 0){
 						m_fScore = m_fScore - m_fPenaltySocre;
 						m_goScore.GetComponent<BelnoniaTextureNum>().m_nNumber = (int)m_fScore;
 					}else{
+						m_fScore = 0;
 						m_goScore.GetComponent<BelnoniaTextureNum>().m_nNumber = 0;
 					}
 
@@ -1621,6 +1620,7 @@ public class InGame : MonoBehaviour {
 						m_fScore = m_fScore - m_fPenaltySocre;
 						m_goScore.GetComponent<BelnoniaTextureNum>().m_nNumber = (int)m_fScore;
 					}else{
+						m_fScore = 0;
 						m_goScore.GetComponent<BelnoniaTextureNum>().m_nNumber = 0;
 					}
 					m_goFirstWarning.GetComponent<NGUIShowAndHide>().Show(true);
@@ -1637,12 +1637,13 @@ public class InGame : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Suspending the app opens the pause menu once. m_bQuitPause blocks a second toggle until
-	/// Continue clears it, and nothing happens before the countdown finishes.
+	/// Suspending the app opens the pause menu once; a round already paused or frozen stays so.
+	/// m_bQuitPause blocks a second pause until Continue clears it, and nothing happens before the
+	/// countdown finishes.
 	/// </summary>
 	void OnApplicationPause(bool pause) {
 		
-		if(!m_bQuitPause){
+		if(pause && !m_bPause && !m_bQuitPause){
 			if(m_bStartGame){
 				m_bQuitPause = true;
 				

@@ -15,9 +15,10 @@ public class NGUIBackActionAndReview : MonoBehaviour
 	{
 		CommonStaticData.EXIT_CODE = 0;
 		
-		// Both the component flag and the global flag must be set; Apple does nothing, and
-		// languages other than English or Korean show no prompt on Play Store or TStore.
-		if(m_bShowReviewDialog == true && CommonStaticData.SHOW_REVIEW_DIALOG == true)
+		// Both the component flag and the global flag must be set, and only Android has the
+		// activity; Apple does nothing, and languages other than English or Korean show no prompt
+		// on Play Store or TStore.
+		if(m_bShowReviewDialog == true && CommonStaticData.SHOW_REVIEW_DIALOG == true && Application.platform == RuntimePlatform.Android)
 		{
 			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			_activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
