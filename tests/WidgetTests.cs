@@ -27,12 +27,8 @@ public class WidgetTests
 
 	static Vector3 At(string name) { return TestHost.Find(name).transform.position; }
 
-	/// <summary>NGUITimeItem's clock: seconds since the start of the month.</summary>
-	static long Now()
-	{
-		DateTime n = DateTime.Now;
-		return n.Day * 86400L + n.Hour * 3600 + n.Minute * 60 + n.Second;
-	}
+	/// <summary>NGUITimeItem's clock: seconds since 1970.</summary>
+	static long Now() { return TestHost.Now(); }
 
 	[Theory]
 	[InlineData("goButton", true, "goButton_o", 1)]
@@ -89,6 +85,28 @@ public class WidgetTests
 		Assert.Single(logs);
 	}
 
+	[Theory]
+	[InlineData("goObjectCollision")]
+	[InlineData("touchObject")]
+	public void TouchObjectsActOnReleaseOnlyAfterAPressOnThem(string name)
+	{
+		Host.Shell shell = TestHost.Start("test");
+		BelnoniaObjectTouch objectTouch = TestHost.Get<BelnoniaObjectTouch>(name);
+		if (objectTouch != null) objectTouch.onObjectTouchUpMethod = () => Debug.Log("Touch Up");
+		List<string> logs = Logs();
+		// The touch begins while the object is not shown yet, and ends over it.
+		GameObject go = TestHost.Find(name);
+		go.SetActive(false);
+		Input.Press(go);
+		Engine.Frame();
+		go.SetActive(true);
+		Engine.Frame();
+		shell.Run("release");
+		Assert.Empty(logs);
+		shell.Run("tap " + name);
+		Assert.Contains("Touch Up", logs);
+	}
+
 	[Fact]
 	public void SpriteShowsTheFrameOfItsListThatTheTimeAtTenFramesASecondPicks()
 	{
@@ -125,6 +143,10 @@ public class WidgetTests
 		Assert.Equal(new[] { new Vector3(-16, -8, 0), new Vector3(-16, 8, 0), new Vector3(16, -8, 0), new Vector3(16, 8, 0) }, mesh.vertices);
 		Assert.Equal(new[] { new Vector2(0.5f, 0.5f), new Vector2(0.5f, 0.75f), new Vector2(1, 0.5f), new Vector2(1, 0.75f) }, mesh.uv);
 		Assert.Throws<KeyNotFoundException>(() => sprite.SetTexture("run_0"));
+		// Bottom-right: the quad sits left of and above the object's origin.
+		sprite.spriteOrientation = SpriteOrientation.BottomRight;
+		sprite.SetTexture("button_o");
+		Assert.Equal(new[] { new Vector3(-32, 0, 0), new Vector3(-32, 16, 0), new Vector3(0, 0, 0), new Vector3(0, 16, 0) }, mesh.vertices);
 	}
 
 	[Fact]
@@ -137,6 +159,25 @@ public class WidgetTests
 		shell.Run("release");
 		Assert.EndsWith("frame button", Shown("buttonSP"));
 		Assert.Equal(new[] { "Sprite Button Click" }, logs);
+	}
+
+	[Fact]
+	public void SpriteBlinkWaitsForItsLanguageLoadingAndThenShowsItsSpriteAgain()
+	{
+		TestHost.Start("test");
+		GameObject go = new GameObject("spriteBlink");
+		NGUIBlinkObject blink = go.AddComponent<NGUIBlinkObject>();
+		blink.m_bLabel = false;
+		blink.m_sprite = go.AddComponent<UISprite>();
+		blink.m_sprite.spriteName = "star";
+		blink.m_strAlpha = "alpha";
+		blink.multiLanguage = go.AddComponent<NGUIMultiLanguage>();
+		blink.multiLanguage.enabled = false;
+		Engine.Frames(40);
+		blink.multiLanguage.enabled = true;
+		HashSet<string> seen = new HashSet<string>();
+		for (int i = 0; i < 120; i++) { Engine.Frame(); seen.Add(blink.m_sprite.spriteName); }
+		Assert.Equal(new HashSet<string> { "star", "alpha" }, seen);
 	}
 
 	[Fact]
@@ -162,6 +203,11 @@ public class WidgetTests
 		shell.Run("send layoutOne Hide");
 		Engine.Frame();
 		Assert.Equal(new Vector3(-288, 576 - 2000 + 40, 0), At("goFollower"));
+		// With y off it keeps its own height, offset or not, and still follows along x.
+		TestHost.Get<BelnoniaFollower>("layoutOne").m_bY = false;
+		TestHost.Get<BelnoniaFollower>("layoutOne").m_fOffsetX = 10;
+		Engine.Frames(5);
+		Assert.Equal(new Vector3(-278, 576 - 2000 + 40, 0), At("goFollower"));
 	}
 
 	[Fact]
@@ -235,11 +281,29 @@ public class WidgetTests
 	[Theory]
 	[InlineData(0, "5s", "4s")]
 	[InlineData(5, "Finish!", "Finish!")]
+	[InlineData(40 * 86400, "Finish!", "Finish!")]
 	public void LabelTimeItemCountsTheSecondsDownAndShowsFinishAtTheEnd(int startedAgo, string shown, string orAfterATick)
 	{
+		// Forty days ago is in an earlier month.
 		TestHost.Start("test", "timeItem_1 s " + (Now() - startedAgo));
 		Assert.Contains(TestHost.Label("lbTime"), new[] { shown, orAfterATick });
-		Assert.Equal(startedAgo == 5 ? 1 : 0, PlayerPrefs.GetInt("timeItemFinished_1"));
+		Assert.Equal(startedAgo >= 5 ? 1 : 0, PlayerPrefs.GetInt("timeItemFinished_1"));
+	}
+
+	[Fact]
+	public void DigitTimeItemWithoutALabelEndsAndRemovesItselfWhenItKeepsItsFinishedTitle()
+	{
+		TestHost.Start("test");
+		List<string> logs = Logs();
+		NGUITimeItem item = TestHost.Get<NGUITimeItem>("timeItemDigits");
+		item.m_bLoop = false;
+		item.m_bShowStayFinishedTitle = true;
+		item.TimerStop();
+		PlayerPrefs.SetString("timeItem_2", (Now() - 80).ToString());
+		item.TimerStart();
+		Engine.Frames(2);
+		Assert.Equal(new[] { "Time Item Digits End" }, logs);
+		Assert.Null(Engine.FindAny("timeItemDigits"));
 	}
 
 	[Fact]

@@ -132,10 +132,10 @@ public class BelnoniaButton : MonoBehaviour {
 			}
 		}
 		
-		// The pressed texture is reset on any release, even off the button, so a press dragged
-		// away does not stay stuck.
-		if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) ||
-		    Input.GetMouseButtonUp(0)) {
+		// The pressed texture is reset on any release after a press on the button, even off it,
+		// so a press dragged away does not stay stuck.
+		if (m_bClicked && ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) ||
+		    Input.GetMouseButtonUp(0))) {
 			
 			// 버튼을 클릭한다면
 			if(m_bClicked){
@@ -154,8 +154,7 @@ public class BelnoniaButton : MonoBehaviour {
 
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
 				Transform myTransform = transform;
-				// Acting on release needs no matching press: a release over the button fires even
-				// when touch-down started elsewhere.
+				// Acting on release needs a matching press, taken above only while enabled.
 				if(myTransform == hit.transform){
 
 					// The empty catch swallows a missing onClickMethod and a missing Java method

@@ -76,8 +76,8 @@ public class BelnoniaButton_SP : BelnoniaSprite {
 			}
 		}
 		
-		if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) ||
-		    Input.GetMouseButtonUp(0)) {
+		if (m_bClicked && ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) ||
+		    Input.GetMouseButtonUp(0))) {
 			
 			// 버튼을 클릭한다면
 			if(m_bClicked){
@@ -98,8 +98,7 @@ public class BelnoniaButton_SP : BelnoniaSprite {
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
 				Transform myTransform = transform;
 				if(myTransform == hit.transform){
-					// Sets the normal name again on a hit release, which also covers a press that
-					// started off the button.
+					// Sets the normal name again on a hit release.
 					SetTexture (m_strAnimationNames_0[0]);
 
 					// Failures from the handler or the Java call are swallowed here.

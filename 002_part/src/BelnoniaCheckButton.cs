@@ -28,13 +28,12 @@ public class BelnoniaCheckButton : MonoBehaviour {
 	private Texture2D 			m_textureStateChecked;
 	private Texture2D 			m_textureStateChecked_o;
 	
-	/// <summary>
-	/// SetChecked only stores the flag; the shown texture changes on the next touch.
-	/// </summary>
 	public bool					m_bChecked = false;
+	private bool 				m_bClicked = false;
 	
 	public void SetChecked(bool bChecked){
 		m_bChecked = bChecked;
+		renderer.material.SetTexture("_MainTex", m_bChecked ? m_textureStateChecked : m_textureStateBlank);
 	}
 	
 	// Use this for initialization
@@ -54,6 +53,7 @@ public class BelnoniaCheckButton : MonoBehaviour {
 			m_textureStateChecked = m_textureStateCheckedEnKrCh[0];
 			m_textureStateChecked_o = m_textureStateCheckedEnKrCh_o[0];
 		}
+		SetChecked(m_bChecked);
 	}
 
 	// Update is called once per frame
@@ -74,6 +74,7 @@ public class BelnoniaCheckButton : MonoBehaviour {
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
 				Transform myTransform = transform;
 				if(myTransform == hit.transform){
+					m_bClicked = true;
 				
 					// 텍스쳐 변경
 					if(m_bChecked){
@@ -86,8 +87,10 @@ public class BelnoniaCheckButton : MonoBehaviour {
 		}
 		
 		
-		if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) ||
-		    Input.GetMouseButtonUp(0)) {
+		if (m_bClicked && ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) ||
+		    Input.GetMouseButtonUp(0))) {
+			m_bClicked = false;
+			SetChecked(m_bChecked);
 							
 			// 버튼을 터치할 때
 			RaycastHit hit;
@@ -100,8 +103,8 @@ public class BelnoniaCheckButton : MonoBehaviour {
 				
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
 				Transform myTransform = transform;
-				// A release over the button toggles even when the press began elsewhere, and a
-				// press dragged off keeps its pressed art.
+				// A release over the button after a press on it toggles; one off it only
+				// restores the art.
 				if(myTransform == hit.transform){
 				
 					// 버튼을 클릭한다면

@@ -71,13 +71,15 @@ public class BelnoniaGageTimer : MonoBehaviour {
 					gameObject.transform.localScale = new Vector3 (0, 1, 1);
 					
 					m_fStartTime = Time.time;
+					m_bPlaySound = false;
 					
 					onGameEndMethod();
 				}else{
-					// The end sound fires every frame while the scale is between 0 and
-					// m_fEndingSoundTime, not just once.
+					// The end sound fires once when the scale drops between 0 and
+					// m_fEndingSoundTime, and again only after the gauge has run out.
 					if(gameObject.transform.localScale.x < m_fEndingSoundTime){
-						if(gameObject.transform.localScale.x > 0 ){
+						if(gameObject.transform.localScale.x > 0 && !m_bPlaySound){
+							m_bPlaySound = true;
 							onGameEndSoundMethod();
 						}
 					}

@@ -94,14 +94,13 @@ public class BelnoniaObjectTouch : MonoBehaviour {
 			}
 		}
 		
-		// Release is handled whether or not the press started on this object, so pressing
-		// elsewhere and releasing here still fires.
-		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetMouseButtonUp(0)) {		// Touch-Up
+		// Release is handled only after a press on this object, so pressing elsewhere and
+		// releasing here does not fire.
+		if(m_bClicked && (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetMouseButtonUp(0))) {		// Touch-Up
 													
 			// 클릭한 상태면
 			if(m_bClicked) {
 
-				// m_bClicked is only cleared here and is never read to gate the release action.
 				m_bClicked = false;
 			}
 			

@@ -275,13 +275,13 @@ public class BelnoniaSprite :  MonoBehaviour
 		}
 		else if(spriteOrientation == SpriteOrientation.BottomRight)
 		{
-			// Spans x 0..width and y -height..0 from the object's origin.
+			// Bottom-right corner on the origin.
 			_mesh.vertices = new Vector3[]
 			{
-				new Vector3(0f, -spriteSize.y) * _pixelRatio,
+				new Vector3(-spriteSize.x, 0f) * _pixelRatio,
+				new Vector3(-spriteSize.x, spriteSize.y) * _pixelRatio,
 				new Vector3(0f, 0f) * _pixelRatio,
-				new Vector3(spriteSize.x, -spriteSize.y) * _pixelRatio,
-				new Vector3(spriteSize.x, 0f) * _pixelRatio,									
+				new Vector3(0f, spriteSize.y) * _pixelRatio,									
 			};
 		}
 		else if(spriteOrientation == SpriteOrientation.BottomLeft)
@@ -345,6 +345,7 @@ public class BelnoniaSprite :  MonoBehaviour
 	/// </summary>
 	public void loadTextureAndPrepareForUse()
 	{
+		if(spriteMaterial == null) return;
 		// Texture
 		Texture mainTex = Resources.Load(texturePackerConfigName, typeof(Texture)) as Texture;
 		if(mainTex == null)
@@ -356,6 +357,7 @@ public class BelnoniaSprite :  MonoBehaviour
 
 		// Loads all of the details from TexturePacker's json file.  This is used for getting texture point info and alike
 		Texture tmpTexture = spriteMaterial.GetTexture("_MainTex");
+		if(tmpTexture == null) return;
 		textureSize = new Vector2(tmpTexture.width,tmpTexture.height);
 		// Read back from the material, so it matches the texture just assigned.
 		textureDetails = loadTexturesFromTexturePackerJSON(texturePackerConfigName, textureSize);
@@ -372,6 +374,7 @@ public class BelnoniaSprite :  MonoBehaviour
 		if ( textAsset == null)
 		{
 			Debug.LogError("Could not find Texture Packer json config file in Resources folder: " + filename);
+			return texDetails;
 		}
 
 		string jsonString = textAsset.text;

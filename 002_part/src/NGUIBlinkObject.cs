@@ -52,9 +52,9 @@ public class NGUIBlinkObject : MonoBehaviour
 				m_bLoadingFinish = true;
 			}
 		}
-		// While paused the timer is not reset, so the next toggle happens on the first frame after
-		// unpausing.
-		if( m_bPause )
+		// Until the original is captured, and while paused, the timer is not reset, so the next
+		// toggle happens on the first frame after.
+		if( m_bPause || !m_bLoadingFinish )
 		return;
 		if( (Time.time - m_fStartTime) > m_fBlinkTime )
 		{

@@ -397,7 +397,7 @@ public class NGUITimeItem : MonoBehaviour
 		int bFinishedValue = PlayerPrefs.GetInt(m_strSaveItemFinishedName);
 		if(bFinishedValue == 1)
 		{
-			if(m_bShowStayFinishedTitle)
+			if(m_bShowStayFinishedTitle && m_lbTime != null)
 				m_lbTime.text = m_strFinishedShowingTitle;
 			else
 			{
@@ -558,10 +558,10 @@ public class NGUITimeItem : MonoBehaviour
 				
 			}
 		}
-		// Stores the shown value, already reversed in countdown mode, as the base for the next
-		// animated count.
+		// Stores the value as given, not the reversed one shown in countdown mode, as the base
+		// for the next animated count.
 		if(bUseIncAnimation == false)
-    		m_lManualCurrentSize = lCurrentSize;
+    		m_lManualCurrentSize = (m_bUseTextTime && !m_bTimerTextIncreaseCount) ? lTotalSize - lCurrentSize : lCurrentSize;
 	}
 	
 	private void SetGage(long lCurrentTime)
@@ -650,13 +650,12 @@ public class NGUITimeItem : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Seconds counted from the start of the current month: day of month times 86400 plus hour,
-	/// minute and second. It resets when the month changes, so a saved start time from an earlier
-	/// month compares as later than now.
+	/// Seconds since 1970 (UTC), read once, so a saved start time from an earlier month still
+	/// compares as earlier than now.
 	/// </summary>
 	private long GetCurrentTime()
 	{				
-		long lTime = (System.DateTime.Now.Day * 3600 * 24) + (System.DateTime.Now.Hour * 3600) + (System.DateTime.Now.Minute * 60) + (System.DateTime.Now.Second);	
+		long lTime = (long)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc)).TotalSeconds;	
 		return lTime;
 	}
 	
@@ -750,7 +749,7 @@ public class NGUITimeItem : MonoBehaviour
 						spriteSeparator[nTotalCount].spriteName = strSeparatorName;
 					nTotalCount ++;
 					
-					nCharCount = 0;
+					nCharCount = 1;
 				}
 				if(spriteNumber[nSpriteCount] != null)
 					spriteNumber[nSpriteCount].spriteName = m_strNumberTextureName[int.Parse(lTime.ToString()[n].ToString())];

@@ -102,9 +102,9 @@ public class NGUITouchObject : MonoBehaviour
                 }
             }
         }
-		// Release is handled even without a press on this object; the raycast decides whether it
+		// Release is handled only after a press on this object; the raycast decides whether it
 		// counts.
-		if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) || Input.GetMouseButtonUp(0))
+		if (m_bClicked && ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended) || Input.GetMouseButtonUp(0)))
         {
 			if(m_bClicked)
 			{
@@ -147,9 +147,11 @@ public class NGUITouchObject : MonoBehaviour
 							else
 							{
 								// With a scene move the sound is played delayed and the scene
-								// loads from Delay, set on the sound in Start.
+								// loads from Delay, set on the sound in Start; without a sound, at once.
 								if(soundSound != null)
 									soundSound.PlayDelay(nPlaySoundGroupIndex, nPlaySoundIndex, false, false);
+								else
+									Delay();
 							}
 	                    }
 						catch
