@@ -24,6 +24,7 @@ public class BelnoniaMultiCheckButton : MonoBehaviour {
 	
 	int m_nCurrentNum = 0;
 	int m_nCount = -1;
+	bool m_bClicked = false;
 	// Use this for initialization
 	void Start () {
 		
@@ -82,15 +83,17 @@ public class BelnoniaMultiCheckButton : MonoBehaviour {
 				Transform _transform = transform;
 				if(_transform == hit.transform)
 				{
+					m_bClicked = true;
 					GetComponent<Renderer>().material.SetTexture("_MainTex", m_textureState_o[m_nCurrentNum]);
 				}
 			}
 		}
 		
-		// A release on this same collider moves to the next state, going back to 0 after the last
-		// one.
-		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetMouseButtonUp(0))
+		// A release on this same collider after a press on it moves to the next state, going back
+		// to 0 after the last one.
+		if(m_bClicked && (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetMouseButtonUp(0)))
 		{										
+			m_bClicked = false;
 			RaycastHit hit;
 			
 			Ray ray;
