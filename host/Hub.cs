@@ -86,7 +86,7 @@ namespace Host
 			RankingFacebook rankingFacebook = Add<RankingFacebook>("RankingFacebook");
 			rankingFacebook.m_grid = Add<UIGrid>("facebookGrid", rankingFacebook.gameObject);
 			rankingFacebook.m_item = RankRow("facebookItem", rankingFacebook.m_grid.gameObject, "id", "order", "score");
-			Auto("photo", rankingFacebook.m_item); // RankingFacebook gives each row's photo its UITexture
+			Add<UITexture>("photo", rankingFacebook.m_item);
 			Add<UISprite>("st", rankingFacebook.m_item);
 			rankingFacebook.m_db = Add<DB>("facebookDb");
 			rankingFacebook.m_facebook = facebook;

@@ -104,14 +104,102 @@ public class FacebookTests
 	}
 
 	[Fact]
-	public void LoginWithoutAFacebookAccountFailsAndHandsNothingOn()
+	public void LoginWithoutAFacebookAccountFailsAndHandsNothingOnTillALaterLoginSucceeds()
 	{
-		Login(null);
+		Host.Shell shell = Login(null);
 		Assert.Equal("Connecting to Facebook...", TestHost.Label("lbStae"));
 		Assert.Equal("", TestHost.Label("lbInfo"));
 		Assert.Equal(0, PlayerPrefs.GetInt("USE_FACEBOOK"));
 		Assert.Equal("", PlayerPrefs.GetString("ID"));
 		Assert.Null(StaticFacebookInfo.m_strMyID);
+
+		// Asked for without a session, the score and the friends fail and say so.
+		shell.Run("button Get User Score");
+		shell.Run("button Get Friend Info");
+		Engine.Frames(2);
+		Assert.Equal("", TestHost.Label("lbInfo"));
+		Assert.Empty(TestHost.Exceptions);
+
+		Facebook.SetProfile(Profile());
+		shell.Run("button Initialize Facebook");
+		shell.Run("wait 31");
+		Engine.Frames(3);
+		Assert.Equal("1001 - Ann", TestHost.Label("lbInfo"));
+		Assert.Equal("1001", PlayerPrefs.GetString("ID"));
+	}
+
+	/// <summary>With an account the login flow ends and nothing times out; when the plug-in reports a login but the
+	/// user's own request fails, the failure is logged and the timeout tells of it.</summary>
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TheLoginTimesOutOnlyWhenItsRequestFails(bool account)
+	{
+		Host.Shell shell = account ? Login(Profile()) : TestHost.Start("facebook");
+		NGUIFacebook facebook = TestHost.Get<NGUIFacebook>("NGUIFacebook");
+		bool timedOut = false;
+		facebook.OnFacebookTimeOutMethod += () => timedOut = true;
+		if (!account)
+		{
+			TestHost.Get<FacebookEventListener>("facebookEventListener").OnFacebookLoginMethod(true);
+		}
+		shell.Run("wait 31");
+		Assert.Equal(!account, timedOut);
+		Assert.Equal(account, facebook != null);
+		Assert.Empty(TestHost.Exceptions);
+	}
+
+	/// <summary>Completion comes when no friend has the game, and when one friend's score request fails
+	/// (Bob leaves the friends between the list and his score).</summary>
+	[Theory]
+	[InlineData(false, "Ann - 40, ")]
+	[InlineData(true, "Ann - 40, Cid - 20, ")]
+	public void TheFriendListIsShownWhenNoFriendPlaysOrAScoreRequestFails(bool friendsPlay, string expected)
+	{
+		FacebookProfile p = Profile();
+		foreach (FacebookUser friend in p.friends) friend.installed &= friendsPlay;
+		Host.Shell shell = Login(p);
+		shell.Run("button Get User Score");
+		Engine.Frames(2);
+		shell.Run("button Get Friend Info");
+		p.friends.RemoveAt(0);
+		Engine.Frames(3);
+		Assert.Equal(expected, TestHost.Label("lbFriendInfo"));
+		Assert.Empty(TestHost.Exceptions);
+	}
+
+	[Fact]
+	public void GetAppUserScoreReadsTheGamesScores()
+	{
+		Login(Profile());
+		object scores = null;
+		TestHost.Get<NGUIFacebook>("NGUIFacebook").GetAppUserScore("200200200200", (error, result) => scores = result);
+		Engine.Frames(2);
+		Assert.Equal(3, ((System.Collections.ArrayList)Assert.IsType<System.Collections.Hashtable>(scores)["data"]).Count);
+	}
+
+	[Fact]
+	public void PostToFacebookPostsThisFramesScreenshotWithTheBestScore()
+	{
+		FacebookProfile p = Profile();
+		Host.Shell shell = Login(p);
+		EnterHub(shell);
+		PlayerPrefs.SetInt("TOTAL_BEST_SCORE", 3000);
+		shell.Run("send RankingFacebook PostToFacebook");
+		Engine.Frames(3);
+		Assert.Single(p.posts);
+		Assert.Contains("3000", p.posts[0]);
+		Assert.Empty(TestHost.Exceptions);
+	}
+
+	[Fact]
+	public void TheFriendsRankingHidesItsLoadingWhenTheScoreServerIsDown()
+	{
+		Host.Shell shell = Login(Profile());
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+		EnterHub(shell);
+		Assert.Equal("result", Engine.sceneName);
+		Assert.False(TestHost.Get<RankingFacebook>("RankingFacebook").m_spLoading.gameObject.activeSelf);
 	}
 
 	[Theory]

@@ -73,6 +73,11 @@ public class NGUIFacebook : MonoBehaviour
 		}
 	}
 	
+	void OnDestroy()
+	{
+		m_facebookEventListener.OnFacebookLoginMethod -= LoginSuccess;
+	}
+	
 	// Update is called once per frame
 	void Update () 
 	{
@@ -98,8 +103,8 @@ public class NGUIFacebook : MonoBehaviour
 		{
 			if( m_bTimeOutStart )
 			{
-				// Every handler refreshes m_fTimeOutTime. If 30 seconds pass with no reply after
-				// login has started, the timeout delegate fires and this component is removed.
+				// Every handler refreshes m_fTimeOutTime. If 30 seconds pass with no reply while the
+				// login flow runs, the timeout delegate fires and this component is removed.
 				if( ( Time.time - m_fTimeOutTime ) > 30.0f )
 				{
                     try
@@ -140,11 +145,12 @@ public class NGUIFacebook : MonoBehaviour
 	
 	private void LoginSuccess( bool bSuccess )
 	{
-		// Runs only once, whether it is triggered by the listener or by the Update fallback.
+		// Runs only once after a successful login, whether it is triggered by the listener or by
+		// the Update fallback.
 		if( m_bRunLoginSuccess )
 		return;
 		
-		m_bRunLoginSuccess = true;
+		m_bRunLoginSuccess = bSuccess;
 		
 		if( bSuccess )
 		{
@@ -210,10 +216,20 @@ public class NGUIFacebook : MonoBehaviour
 	
 	public void PostScreenShotImage( string strMessage)
 	{	
-		// CaptureScreenshot writes the file asynchronously, so the bytes read right after come
-		// from whatever file is already at that path.
-		Application.CaptureScreenshot(screenshotFilename);
+		// CaptureScreenshot writes the file at the end of the frame, so the old file goes first and
+		// the post waits for the new one.
 		string filePath = Application.persistentDataPath + "/" + screenshotFilename;
+		File.Delete(filePath);
+		Application.CaptureScreenshot(screenshotFilename);
+		StartCoroutine( PostScreenShotFile( filePath, strMessage ) );
+	}
+	
+	IEnumerator PostScreenShotFile( string filePath, string strMessage )
+	{
+		while( false == File.Exists(filePath) )
+		{
+			yield return null;
+		}
 		byte[] screenshot = File.ReadAllBytes(filePath);
 		Facebook.instance.postImage(screenshot, strMessage, completionHandler);
 	}
@@ -358,6 +374,11 @@ public class NGUIFacebook : MonoBehaviour
 	void completionUserIDNameHandler( string error, object result )
 	{
 		m_fTimeOutTime = Time.time;
+		if (error != null)
+		{
+			Debug.LogError (error);
+			return;
+		}
 		Hashtable hashData = (Hashtable)result;
 		
 		string strData = hashData.toJson();
@@ -368,10 +389,6 @@ public class NGUIFacebook : MonoBehaviour
 		m_strUserID = m_strUserID.Replace( "\"", "" );
 		m_strUserName = node["name"];
 		m_strUserName = HextoString( m_strUserName.Replace( "\"", "" ) ) ;
-		if (error != null)
-		{
-			Debug.LogError (error);
-		}
 		
 		GetUserPhoto( m_strUserID.ToString(), m_utUserPhotoUI, m_ttPhotoDefault, false );
 		
@@ -386,6 +403,11 @@ public class NGUIFacebook : MonoBehaviour
 		string strName = string.Empty;
 		string strScore = string.Empty;
 
+		if( error != null )
+		{
+			Debug.LogError (error);
+			return;
+		}
 		Hashtable hashData = (Hashtable)result;
 		
 		string strData = hashData.toJson();
@@ -413,10 +435,6 @@ public class NGUIFacebook : MonoBehaviour
 			m_strUserScore = strScore;
 		}
 
-		if( error != null )
-		{
-			Debug.LogError (error);
-		}
         try
         {
             OnFacebookLoadScoreFinishedMethod(m_strUserID,m_strUserScore);
@@ -433,6 +451,11 @@ public class NGUIFacebook : MonoBehaviour
 	void completionFriendsHandler( string error, object result )
 	{
 		m_fTimeOutTime = Time.time;
+		if( error != null )
+		{
+			Debug.LogError (error);
+			return;
+		}
 		if( m_dicFriends == null )
 		{
 			m_dicFriends = new Dictionary<string, FriendsInfo>();
@@ -488,10 +511,6 @@ public class NGUIFacebook : MonoBehaviour
 				lFriendCount ++;
 			}
 		}
-		if( error != null )
-		{
-			Debug.LogError (error);
-		}
 		if( m_bUseFacebookScore )
 		{
 			if( false == bSameAppFriend )
@@ -508,9 +527,9 @@ public class NGUIFacebook : MonoBehaviour
     		{
     			try
                 {
-                    // No score requests are sent when the list is empty, so completion must be
+                    // No score requests are sent when no friend has the app, so completion must be
                     // reported here or it would never arrive.
-                    if (lData == 0)
+                    if (lFriendCount == 0)
                     {
                         OnFacebookFinishedLoadingFriendInfoMethod();
                     }
@@ -549,7 +568,7 @@ public class NGUIFacebook : MonoBehaviour
 		JSONNode node = JSON.Parse( strData );
 		
 		bool dataFind = false;
-		for( int i = 0; i < node["data"].Count ; i ++ )
+		for( int i = 0; error == null && i < node["data"].Count ; i ++ )
 		{
 			strID = node["data"][i]["user"]["id"].ToString().Replace( "\"", "" );
 			strName = node["data"][i]["user"]["name"].ToString().Replace( "\"", "" );
@@ -597,6 +616,7 @@ public class NGUIFacebook : MonoBehaviour
 	void completionAppAccessTokenHandler(string result)
 	{
 		m_fTimeOutTime = Time.time;
+		m_bTimeOutStart = false;
         try
         {
             OnFacebookFinishedInitMethod();
@@ -640,6 +660,7 @@ public class NGUIFacebook : MonoBehaviour
 		}		
 		Texture tx = new Texture2D( nPhotoSize, nPhotoSize, TextureFormat.RGB24 , false );
 		imageRequest.LoadImageIntoTexture((Texture2D)tx);
+		imageRequest.Dispose();
 		ttUserPhoto = (Texture2D)tx;
 		// A result 8 pixels high or smaller is treated as a failed load and replaced by the
 		// default photo.
@@ -717,20 +738,20 @@ public class NGUIFacebook : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Requires the app access token from GetAppAccessToken. The callback gets a bool only on
-	/// success and null otherwise.
+	/// Requires the app access token from GetAppAccessToken. The callback gets the scores reply only
+	/// on success and null otherwise.
 	/// </summary>
 	public void GetAppUserScore( string appId, Action<string,object> completionHandler )
 	{
 		if( Facebook.instance.appAccessToken == null )
 		{
-			Debug.Log( "you must first retrieve the app access token before posting a score" );
+			Debug.Log( "you must first retrieve the app access token before reading the scores" );
 			return;
 		}
 		
 		if( appId == null )
 		{
-			Debug.Log( "a valid appId is required to post a score" );
+			Debug.Log( "a valid appId is required to read the scores" );
 			return;
 		}
 
@@ -741,10 +762,10 @@ public class NGUIFacebook : MonoBehaviour
 		     { "access_token", Facebook.instance.accessToken }
 		};
 		
-		Facebook.instance.post(path, parameters, (error,obj) => {
-			if( error == null && obj is bool )
+		Facebook.instance.get(path, parameters, (error,obj) => {
+			if( error == null && obj is Hashtable )
 			{
-				var retVal = (bool)obj;
+				var retVal = (Hashtable)obj;
 				completionHandler( error, retVal );
 			}
 			else

@@ -92,6 +92,11 @@ public class RankingFacebook : MonoBehaviour {
 	
 	private void OnRequestFinish(int nType, bool bSuccess, WWW www) {
 		
+		if(bSuccess == false)
+		{
+			m_spLoading.Hide (false);
+			return;
+		}
 		XmlDocument xmlDoc = XmlParser.loadXml(www.text);
 		XmlElement xmlRoot = xmlDoc.DocumentElement;
 		XmlNodeList nodes = xmlRoot.GetElementsByTagName("rt_code");
@@ -152,6 +157,7 @@ public class RankingFacebook : MonoBehaviour {
 					nCount++;
 				}
 				DoAddingItem();
+				return;
 			}
 			else if(nodes.Item (0).InnerXml == "100")
 			{
@@ -170,6 +176,7 @@ public class RankingFacebook : MonoBehaviour {
 				Debug.Log (nodes.Item (0).InnerXml);
 			}
 		}
+		m_spLoading.Hide (false);
 	}
 	
 	IEnumerator AddingItems(bool bLocal)
@@ -318,8 +325,7 @@ public class RankingFacebook : MonoBehaviour {
 			Destroy(mUIt2d);
 		}
 		
-		item.gameObject.AddComponent<UITexture>();
-		mUIt2d = item.gameObject.GetComponent<UITexture>();
+		mUIt2d = item.gameObject.AddComponent<UITexture>();
 		mUIt2d.shader =  Shader.Find ("Unlit/Transparent Colored");
 		
 		item = go.transform.FindChild ("score");

@@ -228,6 +228,12 @@ namespace Prime31
 			}
 		}
 
+		/// <summary>The parameters (access tokens) are not checked: answered as get(path).</summary>
+		public void get(string path, Dictionary<string, object> parameters, Action<string, object> completion)
+		{
+			get(path, completion);
+		}
+
 		public void getScores(string userId, Action<string, object> completion)
 		{
 			get(userId + "/scores", completion);

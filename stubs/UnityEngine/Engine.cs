@@ -16,6 +16,7 @@ namespace UnityEngine
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+		static readonly List<Action> endOfFrame = new List<Action>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -31,7 +32,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene, setting and stored preference: a fresh start.</summary>
 		public static void Reset(string dataPath)
 		{
-			objects.Clear(); coroutines.Clear(); pendingDestroy.Clear(); scenes.Clear(); sceneOrder.Clear();
+			objects.Clear(); coroutines.Clear(); pendingDestroy.Clear(); endOfFrame.Clear(); scenes.Clear(); sceneOrder.Clear();
 			building = null; pendingScene = null; sceneName = null; frameCount = 0; quitRequested = false;
 			Time.Reset();
 			Input.Reset();
@@ -111,8 +112,13 @@ namespace UnityEngine
 
 		public static void Frames(int n) { for (int i = 0; i < n && !quitRequested; i++) Frame(); }
 
+		/// <summary>Work Unity does at the end of the frame (a screenshot).</summary>
+		internal static void AtEndOfFrame(Action work) { endOfFrame.Add(work); }
+
 		static void EndFrame()
 		{
+			foreach (Action work in endOfFrame.ToArray()) work();
+			endOfFrame.Clear();
 			foreach (KeyValuePair<Object, float> p in pendingDestroy.ToArray())
 			{
 				if (p.Value > Time.time) continue;

@@ -71,12 +71,16 @@ namespace UnityEngine
 		public static bool CanStreamedLevelBeLoaded(string name) { return Engine.HasScene(name); }
 		public static void Quit() { Engine.Output("application: quit"); Engine.Quit(); }
 
-		/// <summary>Writes a PNG of the (unrendered, blank) screen into the data folder.</summary>
+		/// <summary>Writes a PNG of the (unrendered, blank) screen into the data folder at the end of
+		/// the frame, as Unity's does.</summary>
 		public static void CaptureScreenshot(string fileName)
 		{
 			string path = Path.Combine(persistentDataPath, fileName);
-			File.WriteAllBytes(path, Texture2D.BlankPng(Screen.width, Screen.height));
-			Engine.Output("application: screenshot " + path);
+			Engine.AtEndOfFrame(() =>
+			{
+				File.WriteAllBytes(path, Texture2D.BlankPng(Screen.width, Screen.height));
+				Engine.Output("application: screenshot " + path);
+			});
 		}
 	}
 

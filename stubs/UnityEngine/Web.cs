@@ -14,7 +14,7 @@ namespace UnityEngine
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
 	}
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task task;
@@ -63,5 +63,8 @@ namespace UnityEngine
 		{
 			if (m_error != null || !tex.LoadPngSize(bytes)) { tex.width = 8; tex.height = 8; }
 		}
+
+		/// <summary>Lets the reply go, as Unity's frees the request's native buffers.</summary>
+		public void Dispose() { m_bytes = null; }
 	}
 }
