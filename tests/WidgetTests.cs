@@ -27,9 +27,6 @@ public class WidgetTests
 
 	static Vector3 At(string name) { return TestHost.Find(name).transform.position; }
 
-	/// <summary>NGUITimeItem's clock: seconds since 1970.</summary>
-	static long Now() { return TestHost.Now(); }
-
 	[Theory]
 	[InlineData("goButton", true, "goButton_o", 1)]
 	[InlineData("Camera", true, "goButton_o", 0)]
@@ -285,7 +282,7 @@ public class WidgetTests
 	public void LabelTimeItemCountsTheSecondsDownAndShowsFinishAtTheEnd(int startedAgo, string shown, string orAfterATick)
 	{
 		// Forty days ago is in an earlier month.
-		TestHost.Start("test", "timeItem_1 s " + (Now() - startedAgo));
+		TestHost.Start("test", "timeItem_1 s " + (TestHost.Now() - startedAgo));
 		Assert.Contains(TestHost.Label("lbTime"), new[] { shown, orAfterATick });
 		Assert.Equal(startedAgo >= 5 ? 1 : 0, PlayerPrefs.GetInt("timeItemFinished_1"));
 	}
@@ -299,7 +296,7 @@ public class WidgetTests
 		item.m_bLoop = false;
 		item.m_bShowStayFinishedTitle = true;
 		item.TimerStop();
-		PlayerPrefs.SetString("timeItem_2", (Now() - 80).ToString());
+		PlayerPrefs.SetString("timeItem_2", (TestHost.Now() - 80).ToString());
 		item.TimerStart();
 		Engine.Frames(2);
 		Assert.Equal(new[] { "Time Item Digits End" }, logs);
@@ -348,7 +345,7 @@ public class WidgetTests
 		item.m_bLoop = true;
 		item.m_nLoopTime = loops;
 		item.TimerStop();
-		PlayerPrefs.SetString("timeItem_1", (Now() - 12).ToString());
+		PlayerPrefs.SetString("timeItem_1", (TestHost.Now() - 12).ToString());
 		item.TimerStart();
 		Engine.Frames(2);
 		Assert.Equal(1, ends);

@@ -650,12 +650,12 @@ public class NGUITimeItem : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Seconds since 1970 (UTC), read once, so a saved start time from an earlier month still
-	/// compares as earlier than now.
+	/// Seconds since 1970 (UTC), the ticket timer's clock, so a saved start time from an earlier
+	/// month still compares as earlier than now.
 	/// </summary>
 	private long GetCurrentTime()
 	{				
-		long lTime = (long)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc)).TotalSeconds;	
+		long lTime = BelnoniaGetUseTimeItem.GetCurrentTime();	
 		return lTime;
 	}
 	
