@@ -1,6 +1,8 @@
 using UnityEngine;
 using Prime31;
 
+public delegate void NGUIFacebookLoginDelegate( bool bSuccess );
+
 /// <summary>
 /// Passes the Facebook plug-in's login events on as OnFacebookLoginMethod, true when the session
 /// opened and false when the login failed.

@@ -1,0 +1,7 @@
+public enum FacebookSessionDefaultAudience
+{
+	NONE,
+	ONLY_ME,
+	FRIENDS,
+	EVERYONE
+};

@@ -1,0 +1,17 @@
+namespace SimpleJSON
+{
+    /// <summary>
+    /// Enum values are written as type tags in serialized data; renumbering breaks reading existing
+    /// data.
+    /// </summary>
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}
