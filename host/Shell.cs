@@ -22,13 +22,13 @@ namespace Host
 			Scenes.RegisterAll();
 		}
 
-		/// <summary>002_part/Resources, found above the current folder or the program's.</summary>
+		/// <summary>game/Resources, found above the current folder or the program's.</summary>
 		static string FindResources()
 		{
 			foreach (string start in new[] { Environment.CurrentDirectory, AppContext.BaseDirectory })
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
-					string p = Path.Combine(d.FullName, "002_part", "Resources");
+					string p = Path.Combine(d.FullName, "game", "Resources");
 					if (Directory.Exists(p)) return p;
 				}
 			return "Resources";

@@ -134,7 +134,7 @@ namespace UnityEngine
 		public void Clear() { vertices = null; triangles = null; uv = null; colors = null; }
 	}
 
-	/// <summary>Reads assets from 002_part/Resources and any folder the host adds.</summary>
+	/// <summary>Reads assets from game/Resources and any folder the host adds.</summary>
 	public static class Resources
 	{
 		public static readonly List<string> folders = new List<string>();
