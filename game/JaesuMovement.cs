@@ -68,7 +68,7 @@ public class JaesuMovement : MonoBehaviour {
 		}
 
 		// The state machine starts only after the two frames waited in InitState.
-		StartCoroutine (this.InitState ());
+		StartCoroutine (InitState ());
 	}
 
 	void Update() {
