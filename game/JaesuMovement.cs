@@ -143,7 +143,7 @@ public class JaesuMovement : MonoBehaviour {
 		m_goJaesuLow.animation.CrossFade ("jaesu_jump_cheat");
 
 		Object obEffect = Instantiate(Resources.Load("targetEffect"), new Vector3(50.31673f, -75, 415.2687f), Quaternion.identity);
-		Object obEffect2 = Instantiate(Resources.Load("jumpCheatEffect"), new Vector3(50.31673f, 5.769165f, 335.2687f), Quaternion.identity);
+		Object obCheatEffect = Instantiate(Resources.Load("jumpCheatEffect"), new Vector3(50.31673f, 5.769165f, 335.2687f), Quaternion.identity);
 		yield return null;
         while (State == JaesuState.JumpCheat)
 		{
@@ -154,7 +154,7 @@ public class JaesuMovement : MonoBehaviour {
                     // move ends.
                     OnEndCriticalMethod();
                     Destroy(obEffect);
-	                Destroy(obEffect2);
+	                Destroy(obCheatEffect);
 	                // m_bClicked was already true on entering this branch, so the else branch
 	                // below is not reached from here.
 	                if (m_bClicked) {
@@ -176,7 +176,7 @@ public class JaesuMovement : MonoBehaviour {
 				soundNormal.Stop();
 				OnEndCriticalMethod();
 				Destroy(obEffect);
-	            Destroy(obEffect2);
+	            Destroy(obCheatEffect);
 	            obRetureEffect = Instantiate(Resources.Load("returnEffect"), new Vector3(110.20832f, -142.7608f, 399.5632f), Quaternion.identity);
                 State = JaesuState.Idle;
 			}
@@ -201,7 +201,7 @@ public class JaesuMovement : MonoBehaviour {
 		m_goJaesuLow.animation.CrossFade ("jaesu_spin_cheat");
 
 		Object obEffect = Instantiate(Resources.Load("targetEffect"), new Vector3(50.31673f, -75, 415.2687f), Quaternion.identity);
-		Object obEffect2 = Instantiate(Resources.Load("jumpCheatEffect"), new Vector3(50.31673f, 5.769165f, 335.2687f), Quaternion.identity);
+		Object obCheatEffect = Instantiate(Resources.Load("jumpCheatEffect"), new Vector3(50.31673f, 5.769165f, 335.2687f), Quaternion.identity);
 		yield return null;
         while (State == JaesuState.SpinCheat)
 		{
@@ -209,7 +209,7 @@ public class JaesuMovement : MonoBehaviour {
 				if (Time.time - fStartTime > m_fCriticalTime) {
 					OnEndCriticalMethod();
 					Destroy(obEffect);
-					Destroy(obEffect2);
+					Destroy(obCheatEffect);
 					if (m_bClicked) {
 						soundNormal.Stop();
 						obRetureEffect = Instantiate
@@ -229,7 +229,7 @@ public class JaesuMovement : MonoBehaviour {
 				soundNormal.Stop();
 				OnEndCriticalMethod();
 				Destroy(obEffect);
-                Destroy(obEffect2);
+                Destroy(obCheatEffect);
 	            obRetureEffect = Instantiate(Resources.Load("returnEffect"), new Vector3(110.20832f, -142.7608f, 399.5632f), Quaternion.identity);
                 State = JaesuState.Idle;
 			}
@@ -259,11 +259,11 @@ public class JaesuMovement : MonoBehaviour {
 		                         new Vector3(m_goCheatingPos[1].transform.position.x, m_goCheatingPos[1].transform.position.y - 30, m_goCheatingPos[1].transform.position.z), 
 		                         Quaternion.identity);
 
-		Object obEffect2 = Instantiate(Resources.Load("spinEffect"), 
+		Object obCheatEffect = Instantiate(Resources.Load("spinEffect"), 
 		                               new Vector3(0, 0, 0), 
 		                               Quaternion.identity);
-		((GameObject)obEffect2).transform.parent = transform;
-		((GameObject)obEffect2).transform.localPosition = Vector3.zero;
+		((GameObject)obCheatEffect).transform.parent = transform;
+		((GameObject)obCheatEffect).transform.localPosition = Vector3.zero;
 
 		// The run sweeps sideways 20 units per frame between cheating positions 1 and 2, turning
 		// at either end.
@@ -275,7 +275,7 @@ public class JaesuMovement : MonoBehaviour {
 				if(Time.time - fStartTime > m_fCriticalTime) {
 					OnEndCriticalMethod();
 					Destroy(obEffect);
-					Destroy(obEffect2);
+					Destroy(obCheatEffect);
 
 					if(m_bClicked) {
 						soundNormal.Stop();
@@ -302,7 +302,7 @@ public class JaesuMovement : MonoBehaviour {
 				soundNormal.Stop();
 				OnEndCriticalMethod();
 				Destroy(obEffect);
-                Destroy(obEffect2);
+                Destroy(obCheatEffect);
 	            obRetureEffect = Instantiate(Resources.Load("returnEffect"), new Vector3(110.20832f, -142.7608f, 399.5632f), Quaternion.identity);
                 State = JaesuState.Idle;
        				}
@@ -362,7 +362,7 @@ public class JaesuMovement : MonoBehaviour {
 		             m_goCheatingPos[nCheatingPos].transform.position.z), 
 		                              Quaternion.identity);
 
-		Object obEffect2 = Instantiate(Resources.Load("jumpCheatEffect"), 
+		Object obCheatEffect = Instantiate(Resources.Load("jumpCheatEffect"), 
 		                              new Vector3(m_goCheatingPos[nCheatingPos].transform.position.x, 
 		             m_goCheatingPos[nCheatingPos].transform.position.y, 
 		             m_goCheatingPos[nCheatingPos].transform.position.z - 40), 
@@ -378,7 +378,7 @@ public class JaesuMovement : MonoBehaviour {
 						 Quaternion.identity);
 					OnEndCriticalMethod();
 					Destroy(obEffect);
-					Destroy(obEffect2);
+					Destroy(obCheatEffect);
 					if (m_bClicked) {
 						soundNormal.Stop();
 						State = JaesuState.NormalBackCheat;
@@ -395,7 +395,7 @@ public class JaesuMovement : MonoBehaviour {
 				obRetureEffect = Instantiate(Resources.Load("returnEffect"), new Vector3(110.20832f, -142.7608f, 399.5632f), Quaternion.identity);
 				OnEndCriticalMethod();
 				Destroy(obEffect);
-                Destroy(obEffect2);
+                Destroy(obCheatEffect);
 				State = JaesuState.Idle;
 			}
 			yield return null;
