@@ -1056,11 +1056,11 @@ public class InGame : MonoBehaviour {
 	private int m_nSkipCount = 0;
 
 	/// <summary>
-	/// Throttles popups: one shows once m_nSkipCount reaches m_nMaxSkip, then the count restarts.
-	/// With m_nMaxSkip 16, that is about one popup every 16 calls. With 0, every call shows one.
+	/// Throttles popups: one shows once m_nSkipCount reaches nMaxSkip, then the count restarts.
+	/// With nMaxSkip 16, that is about one popup every 16 calls. With 0, every call shows one.
 	/// </summary>
-	void ShowGetScore(int nNum, int m_nMaxSkip = 0, float fTimeDeley = 0.0f){	
-		if(m_nMaxSkip <= m_nSkipCount){
+	void ShowGetScore(int nNum, int nMaxSkip = 0, float fTimeDeley = 0.0f){	
+		if(nMaxSkip <= m_nSkipCount){
 			m_nSkipCount = 0;
 			
 			StartCoroutine(SetShowScore(nNum, fTimeDeley));
