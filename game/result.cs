@@ -284,29 +284,29 @@ public class result : MonoBehaviour
 		}
 		if ( StaticFacebookInfo.m_strSystemReset.Equals( "1" ) )
 		{
-			FriendsInfo[] m_fdTemp = (FriendsInfo[]) StaticFacebookInfo.m_LocalServerList.Clone( );
-			System.Array.Sort( m_fdTemp, ( user1, user2) => 
+			FriendsInfo[] fdRanking = (FriendsInfo[]) StaticFacebookInfo.m_LocalServerList.Clone( );
+			System.Array.Sort( fdRanking, ( user1, user2) => 
 				                    long.Parse( user1.m_strLastScore ).CompareTo( long.Parse( user2.m_strLastScore ) ) );	
-			System.Array.Reverse( m_fdTemp );
-			if(m_fdTemp.Length > 0) {
-				m_lbFinalRankingNameFirst.text = m_fdTemp[0].m_strName;
-				if ( m_fdTemp[0].m_strID.Equals( PlayerPrefs.GetString( "ID" ) ) )
+			System.Array.Reverse( fdRanking );
+			if(fdRanking.Length > 0) {
+				m_lbFinalRankingNameFirst.text = fdRanking[0].m_strName;
+				if ( fdRanking[0].m_strID.Equals( PlayerPrefs.GetString( "ID" ) ) )
 				{
 					EventMgr.IM_IN_RANK = true;
 					EventMgr.MY_RANK = 1;
 				}
 			}
-			if(m_fdTemp.Length > 1) {
-				m_lbFinalRankingNameSecond.text = m_fdTemp[1].m_strName;
-				if ( m_fdTemp[1].m_strID.Equals( PlayerPrefs.GetString( "ID" ) ) )
+			if(fdRanking.Length > 1) {
+				m_lbFinalRankingNameSecond.text = fdRanking[1].m_strName;
+				if ( fdRanking[1].m_strID.Equals( PlayerPrefs.GetString( "ID" ) ) )
 				{
 					EventMgr.IM_IN_RANK = true;
 					EventMgr.MY_RANK = 2;
 				}
 			}
-			if(m_fdTemp.Length > 2) {
-				m_lbFinalRankingNameThird.text = m_fdTemp[2].m_strName;
-				if ( m_fdTemp[2].m_strID.Equals( PlayerPrefs.GetString( "ID" ) ) )
+			if(fdRanking.Length > 2) {
+				m_lbFinalRankingNameThird.text = fdRanking[2].m_strName;
+				if ( fdRanking[2].m_strID.Equals( PlayerPrefs.GetString( "ID" ) ) )
 				{
 					EventMgr.IM_IN_RANK = true;
 					EventMgr.MY_RANK = 3;
@@ -338,36 +338,36 @@ public class result : MonoBehaviour
 
 		if ( StaticFacebookInfo.m_strFacebookSystemReset.Equals( "1" ) )
 		{
-			FriendsInfo[] m_fdTemp = (FriendsInfo[]) StaticFacebookInfo.m_fiFriendList.Clone( );
-			System.Array.Sort( m_fdTemp, ( user1, user2) => 
+			FriendsInfo[] fdRanking = (FriendsInfo[]) StaticFacebookInfo.m_fiFriendList.Clone( );
+			System.Array.Sort( fdRanking, ( user1, user2) => 
 				                    long.Parse( user1.m_strLastScore ).CompareTo( long.Parse( user2.m_strLastScore ) ) );	
-			System.Array.Reverse( m_fdTemp );
-			if(m_fdTemp.Length > 0) {
-				m_lbFinalRankingNameFirst.text = m_fdTemp[0].m_strName;
-				StaticFacebookInfo.m_dicPhoto.TryGetValue( m_fdTemp[0].m_strID, out ttPhoto );
+			System.Array.Reverse( fdRanking );
+			if(fdRanking.Length > 0) {
+				m_lbFinalRankingNameFirst.text = fdRanking[0].m_strName;
+				StaticFacebookInfo.m_dicPhoto.TryGetValue( fdRanking[0].m_strID, out ttPhoto );
 				m_goFinalRankingPhotoFirst.mainTexture = ttPhoto;
 
-				if ( m_fdTemp[0].m_strID.Equals( StaticFacebookInfo.m_strMyID ) )
+				if ( fdRanking[0].m_strID.Equals( StaticFacebookInfo.m_strMyID ) )
 				{
 					EventMgr.IM_IN_RANK = true;
 					EventMgr.MY_RANK = 1;
 				}
 			}
-			if(m_fdTemp.Length > 1) {
-				m_lbFinalRankingNameSecond.text = m_fdTemp[1].m_strName;
-				StaticFacebookInfo.m_dicPhoto.TryGetValue( m_fdTemp[1].m_strID, out ttPhoto );
+			if(fdRanking.Length > 1) {
+				m_lbFinalRankingNameSecond.text = fdRanking[1].m_strName;
+				StaticFacebookInfo.m_dicPhoto.TryGetValue( fdRanking[1].m_strID, out ttPhoto );
 				m_goFinalRankingPhotoSecond.mainTexture = ttPhoto;
-				if ( m_fdTemp[1].m_strID.Equals( StaticFacebookInfo.m_strMyID ) )
+				if ( fdRanking[1].m_strID.Equals( StaticFacebookInfo.m_strMyID ) )
 				{
 					EventMgr.IM_IN_RANK = true;
 					EventMgr.MY_RANK = 2;
 				}
 			}
-			if(m_fdTemp.Length > 2) {
-				m_lbFinalRankingNameThird.text = m_fdTemp[2].m_strName;
-				StaticFacebookInfo.m_dicPhoto.TryGetValue( m_fdTemp[2].m_strID, out ttPhoto );
+			if(fdRanking.Length > 2) {
+				m_lbFinalRankingNameThird.text = fdRanking[2].m_strName;
+				StaticFacebookInfo.m_dicPhoto.TryGetValue( fdRanking[2].m_strID, out ttPhoto );
 				m_goFinalRankingPhotoThird.mainTexture = ttPhoto;
-				if ( m_fdTemp[2].m_strID.Equals( StaticFacebookInfo.m_strMyID ) )
+				if ( fdRanking[2].m_strID.Equals( StaticFacebookInfo.m_strMyID ) )
 				{
 					EventMgr.IM_IN_RANK = true;
 					EventMgr.MY_RANK = 3;
@@ -970,10 +970,10 @@ public class result : MonoBehaviour
                 PlayerPrefs.GetInt("ETC_ITEM_THREE") +"|" +
                 PlayerPrefs.GetInt("INAPP_SHOW_AD");
                
-        string encKey = Aes.EncryptString( strData, "YOUR_AES_KEY_16B");
+        string strEncData = Aes.EncryptString( strData, "YOUR_AES_KEY_16B");
         
         m_db.GET ( m_strInsertData + PlayerPrefs.GetString("ID") 
-                  + m_strData + XmlParser.UTF8Encording(encKey), nSaveType);
+                  + m_strData + XmlParser.UTF8Encording(strEncData), nSaveType);
     }
 
     private bool m_bResult = false;
