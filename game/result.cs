@@ -713,8 +713,7 @@ public class result : MonoBehaviour
                 PlayerPrefs.SetInt("TOTAL_BEST_SCORE", (int)m_fCurrentScore);
 
                 if(PlayerPrefs.GetInt ("TIMEITEM") < 5) {
-                    int nTimeItemCount = PlayerPrefs.GetInt("TIMEITEM");
-                    PlayerPrefs.SetInt ("TIMEITEM", nTimeItemCount + 1);
+                    PlayerPrefs.SetInt ("TIMEITEM", PlayerPrefs.GetInt("TIMEITEM") + 1);
                     UpdateData();
                 }
             }
@@ -745,7 +744,6 @@ public class result : MonoBehaviour
         PlayerPrefs.Save();
 
         if(PlayerPrefs.GetInt ("TIMEITEM") < 5) {
-            int nTimeItemCount = PlayerPrefs.GetInt("TIMEITEM");
             PlayerPrefs.SetInt ("TIMEITEM", 5);
             UpdateData();
         }
