@@ -690,14 +690,14 @@ public class ItemMgr : MonoBehaviour
     /// </summary>
     public void UpdateEtcItem()
     {
-        int nTemp = PlayerPrefs.GetInt("ETC_ITEM_ONE");
-        m_lbEtcItemOneCount.text = nTemp.ToString();
+        int nCount = PlayerPrefs.GetInt("ETC_ITEM_ONE");
+        m_lbEtcItemOneCount.text = nCount.ToString();
 
-        nTemp = PlayerPrefs.GetInt("ETC_ITEM_TWO");
-        m_lbEtcItemTwoCount.text = nTemp.ToString();
+        nCount = PlayerPrefs.GetInt("ETC_ITEM_TWO");
+        m_lbEtcItemTwoCount.text = nCount.ToString();
 
-        nTemp = PlayerPrefs.GetInt("ETC_ITEM_THREE");
-        m_lbEtcItemThreeCount.text = nTemp.ToString();
+        nCount = PlayerPrefs.GetInt("ETC_ITEM_THREE");
+        m_lbEtcItemThreeCount.text = nCount.ToString();
     }
 
     /// <summary>
