@@ -257,9 +257,7 @@ public class NGUIFacebook : MonoBehaviour
 	
 	private bool IsSessionValid()
 	{
-		bool isSessionValid = FacebookAndroid.isSessionValid();
-		
-		return isSessionValid;
+		return FacebookAndroid.isSessionValid();
 	}
 	
 	private void LoginWithReadPermissions()
@@ -269,9 +267,7 @@ public class NGUIFacebook : MonoBehaviour
 	
 	private string GetAccessToken()
 	{
-		string accessToken = FacebookAndroid.getAccessToken();
-		
-		return accessToken;
+		return FacebookAndroid.getAccessToken();
 	}
 	
 	private void GetUserIDName()
@@ -658,10 +654,10 @@ public class NGUIFacebook : MonoBehaviour
 		{
 			yield return null;
 		}		
-		Texture tx = new Texture2D( nPhotoSize, nPhotoSize, TextureFormat.RGB24 , false );
-		imageRequest.LoadImageIntoTexture((Texture2D)tx);
+		Texture2D ttDownloaded = new Texture2D( nPhotoSize, nPhotoSize, TextureFormat.RGB24 , false );
+		imageRequest.LoadImageIntoTexture(ttDownloaded);
 		imageRequest.Dispose();
-		ttUserPhoto = (Texture2D)tx;
+		ttUserPhoto = ttDownloaded;
 		// A result 8 pixels high or smaller is treated as a failed load and replaced by the
 		// default photo.
 		if( ttUserPhoto.height <= 8 )
@@ -718,7 +714,7 @@ public class NGUIFacebook : MonoBehaviour
 	public string HextoString( string Hexstr )
 	{
 		string[] hexstr;
-		string nhex = null;
+		string strText = null;
 		if( Hexstr[0].Equals('&') )
 		{
 			hexstr = Hexstr.Split( ';' );
@@ -730,11 +726,10 @@ public class NGUIFacebook : MonoBehaviour
 		for( int index = 0 ; index < hexstr.Length - 1 ; index ++ )
 		{
 			hexstr[index] = hexstr[index].Substring( 3 , 4 );
-			int num = int.Parse( hexstr[index], System.Globalization.NumberStyles.HexNumber );
-			char cns = (char)num;
-			nhex += cns.ToString();
+			int nCharCode = int.Parse( hexstr[index], System.Globalization.NumberStyles.HexNumber );
+			strText += ((char)nCharCode).ToString();
 		}
-		return nhex;
+		return strText;
 	}
 	
 	/// <summary>
@@ -765,8 +760,7 @@ public class NGUIFacebook : MonoBehaviour
 		Facebook.instance.get(path, parameters, (error,obj) => {
 			if( error == null && obj is Hashtable )
 			{
-				var retVal = (Hashtable)obj;
-				completionHandler( error, retVal );
+				completionHandler( error, obj );
 			}
 			else
 			{
