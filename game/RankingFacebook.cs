@@ -181,10 +181,10 @@ public class RankingFacebook : MonoBehaviour {
 	
 	IEnumerator AddingItems(bool bLocal)
 	{
-		GameObject[] go = new GameObject[StaticFacebookInfo.m_fiFriendList.Length - 1];
+		GameObject[] goItems = new GameObject[StaticFacebookInfo.m_fiFriendList.Length - 1];
 		for(int i = 0 ; i < StaticFacebookInfo.m_fiFriendList.Length - 1 ; i++)
 		{
-			go[i] = (GameObject) Instantiate(m_item);
+			goItems[i] = (GameObject) Instantiate(m_item);
 		}
 		
 		int nOrder = 0;
@@ -227,7 +227,7 @@ public class RankingFacebook : MonoBehaviour {
 			else
 			{
 				StaticFacebookInfo.m_fiFriendList[i].m_lOrder = nOrder;
-				AddItem(go[i - 1], nOrder.ToString(), fi, false, bLocal, bSameID);
+				AddItem(goItems[i - 1], nOrder.ToString(), fi, false, bLocal, bSameID);
 			}
 		}
 		m_grid.repositionNow = true;
@@ -319,27 +319,27 @@ public class RankingFacebook : MonoBehaviour {
 		
 		item = go.transform.FindChild ("photo");
 		
-		UITexture mUIt2d = item.gameObject.GetComponent<UITexture>();
-		if (mUIt2d != null)
+		UITexture utPhoto = item.gameObject.GetComponent<UITexture>();
+		if (utPhoto != null)
 		{
-			Destroy(mUIt2d);
+			Destroy(utPhoto);
 		}
 		
-		mUIt2d = item.gameObject.AddComponent<UITexture>();
-		mUIt2d.shader =  Shader.Find ("Unlit/Transparent Colored");
+		utPhoto = item.gameObject.AddComponent<UITexture>();
+		utPhoto.shader =  Shader.Find ("Unlit/Transparent Colored");
 		
 		item = go.transform.FindChild ("score");
 
 		lb = item.gameObject.GetComponent <UILabel>();
 		lb.text = fi.m_strName;
 
-		if(mUIt2d != null)
+		if(utPhoto != null)
 		{
 			if(isLocal)
 			{
 				Texture2D tt;
 				StaticFacebookInfo.m_dicPhoto.TryGetValue(fi.m_strID, out tt);
-				mUIt2d.mainTexture = tt;			
+				utPhoto.mainTexture = tt;			
 			}
 			else
 			{
@@ -347,7 +347,7 @@ public class RankingFacebook : MonoBehaviour {
 				{
 					NGUIFacebook.Get ().GetUserPhoto(
 						fi.m_strID, 
-						mUIt2d, 
+						utPhoto, 
 						NGUIFacebook.Get ().m_ttPhotoDefault,
 						true, false, 70);
 				}
