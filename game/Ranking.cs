@@ -420,7 +420,7 @@ public class Ranking : MonoBehaviour {
 		}
 	}
 	
-	void AddItem(GameObject go, string strOrder, string strID, string strScore, bool bHaveParent, bool bSameID)
+	void AddItem(GameObject go, string strOrder, string strName, string strScore, bool bHaveParent, bool bSameID)
 	{
 		strOrder = strOrder.Trim ();
 		strScore = strScore.Trim ();
@@ -434,7 +434,7 @@ public class Ranking : MonoBehaviour {
 
 		Transform item = go.transform.FindChild ("score");
 		UILabel lb = item.gameObject.GetComponent <UILabel>();
-		lb.text = strID;
+		lb.text = strName;
 
 		item = go.transform.FindChild ("order");
 		lb = item.gameObject.GetComponent <UILabel>();
