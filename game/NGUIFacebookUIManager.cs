@@ -53,8 +53,8 @@ public class NGUIFacebookUIManager : MonoBehaviourGUI
 		Dictionary<string, FriendsInfo> dicInfo = m_nguiFacebook.GetFriendDic();
 		// The current user is added with rank "0" so they appear in the sorted list; Add throws if
 		// the friend dictionary already holds the user ID.
-		FriendsInfo fr = new FriendsInfo(m_nguiFacebook.GetUserID(), m_nguiFacebook.GetUserName(), m_nguiFacebook.GetUserScore(), "0");
-		dicInfo.Add(m_nguiFacebook.GetUserID(), fr);
+		FriendsInfo fiMe = new FriendsInfo(m_nguiFacebook.GetUserID(), m_nguiFacebook.GetUserName(), m_nguiFacebook.GetUserScore(), "0");
+		dicInfo.Add(m_nguiFacebook.GetUserID(), fiMe);
 
 		if(dicInfo.Count > 0)
 		{
@@ -69,12 +69,12 @@ public class NGUIFacebookUIManager : MonoBehaviourGUI
 			
 			for (int i = 0; i < fi.Length; i++) 
 			{
-				Texture2D temp;
-				// A missing photo leaves temp null, and every iteration sets the same texture, so
+				Texture2D ttPhoto;
+				// A missing photo leaves ttPhoto null, and every iteration sets the same texture, so
 				// only the last entry's photo remains.
-				StaticFacebookInfo.m_dicPhoto.TryGetValue(fi[i].m_strID, out temp);
+				StaticFacebookInfo.m_dicPhoto.TryGetValue(fi[i].m_strID, out ttPhoto);
 				
-				m_nguiFacebook.SetTextureUITexture(m_uiFriendTexture, temp);
+				m_nguiFacebook.SetTextureUITexture(m_uiFriendTexture, ttPhoto);
 				lbFriendInfo.text += fi[i].m_strName + " - " + fi[i].m_strScore + ", ";
 			}
 			
@@ -87,8 +87,8 @@ public class NGUIFacebookUIManager : MonoBehaviourGUI
 			
 			for (int i = 0; i < keys.Length; i++) 
 			{
-				FriendsInfo fii = new FriendsInfo();
-				dicInfo.TryGetValue(keys[i], out fii);
+				FriendsInfo fiFriend = new FriendsInfo();
+				dicInfo.TryGetValue(keys[i], out fiFriend);
 				
 				// Requests each photo after the list is drawn, so the dictionary lookup above only
 				// finds photos from earlier loads.
