@@ -132,7 +132,7 @@ public class NGUITimeItem : MonoBehaviour
 			long lCurrentTime = GetCurrentTime();
 			// Seconds into the current period, measured from m_lStartTime, which EndTimer moves
 			// forward on each loop.
-			long ltext = lCurrentTime - m_lStartTime;			
+			long lPeriodPastTime = lCurrentTime - m_lStartTime;			
 			string strTime = PlayerPrefs.GetString(m_strSaveItemName);
 			
 			// TimerStop clears the saved key, so a stopped timer skips the whole frame here.
@@ -160,13 +160,13 @@ public class NGUITimeItem : MonoBehaviour
 					
 					if(m_bTimerTextIncreaseCount)
 					{
-						if(ltext < m_lTimerTime)
-							ts = GetTimeFromLong(ltext);
+						if(lPeriodPastTime < m_lTimerTime)
+							ts = GetTimeFromLong(lPeriodPastTime);
 					}
 					else
 					{
-						if(m_lTimerTime - ltext > 0)
-							ts = GetTimeFromLong(m_lTimerTime - ltext);
+						if(m_lTimerTime - lPeriodPastTime > 0)
+							ts = GetTimeFromLong(m_lTimerTime - lPeriodPastTime);
 					}
 					
 					if(ts != null)
@@ -216,13 +216,13 @@ public class NGUITimeItem : MonoBehaviour
 					
 					if(m_bTimerTextIncreaseCount)
 					{
-						if(ltext < m_lTimerTime)
-							ts = GetTimeFromLong(ltext);
+						if(lPeriodPastTime < m_lTimerTime)
+							ts = GetTimeFromLong(lPeriodPastTime);
 					}
 					else
 					{
-						if(m_lTimerTime - ltext > 0)
-							ts = GetTimeFromLong(m_lTimerTime - ltext);
+						if(m_lTimerTime - lPeriodPastTime > 0)
+							ts = GetTimeFromLong(m_lTimerTime - lPeriodPastTime);
 					}
 					
 					if(ts != null)
@@ -304,7 +304,7 @@ public class NGUITimeItem : MonoBehaviour
 			{
 				// m_bCallEnd keeps the end handling from running twice before TimerStart clears
 				// it.
-				if(ltext >= m_lTimerTime && !m_bCallEnd)
+				if(lPeriodPastTime >= m_lTimerTime && !m_bCallEnd)
 				{
 					PlayerPrefs.SetInt(m_strSaveItemFinishedName, 1);
 				    PlayerPrefs.Save();
@@ -314,7 +314,7 @@ public class NGUITimeItem : MonoBehaviour
 			}
 			else
 			{
-				if(m_lTimerTime - ltext <= 0 && !m_bCallEnd)
+				if(m_lTimerTime - lPeriodPastTime <= 0 && !m_bCallEnd)
 				{
 					PlayerPrefs.SetInt(m_strSaveItemFinishedName, 1);
 				    PlayerPrefs.Save();
@@ -498,7 +498,7 @@ public class NGUITimeItem : MonoBehaviour
 		// The object is destroyed after the animation when m_bRemoveItem is set, so no later calls
 		// should be made on it.
 		if(m_bRemoveItem)
-			Destroy(this.gameObject);
+			Destroy(gameObject);
 	}
 	
 	
@@ -507,7 +507,7 @@ public class NGUITimeItem : MonoBehaviour
 		if(m_bUseGage)
 		{				
 			// Fraction done, e.g. 30 of 120 gives 0.25; the gauge is scaled along x only.
-			float fScale = (float)lCurrentSize / (float)lTotalSize;			
+			float fScale = (float)lCurrentSize / lTotalSize;			
 			if(m_bTimerGageIncreaseCount)
 			{
 				if(fScale <= 1.0f)
@@ -568,8 +568,8 @@ public class NGUITimeItem : MonoBehaviour
 	{
 		if(m_bUseGage)
 		{
-			long lNowCheck = lCurrentTime - m_lStartTime;		
-			float fScale = (float)lNowCheck / (float)m_lTimerTime;
+			long lPeriodPastTime = lCurrentTime - m_lStartTime;		
+			float fScale = (float)lPeriodPastTime / m_lTimerTime;
 			
 			if(m_bTimerGageIncreaseCount)
 			{
@@ -623,7 +623,7 @@ public class NGUITimeItem : MonoBehaviour
 					{
 						TimerStop();
 						if(m_bRemoveItem)
-							Destroy(this.gameObject);
+							Destroy(gameObject);
 					}
 				}
 							
@@ -633,7 +633,7 @@ public class NGUITimeItem : MonoBehaviour
 				TimerStop();		
 				
 				if(m_bRemoveItem)
-					Destroy(this.gameObject);
+					Destroy(gameObject);
 			}
 			
 			// Called after the loop, stop or destroy handling; any exception here or above is
@@ -655,8 +655,7 @@ public class NGUITimeItem : MonoBehaviour
 	/// </summary>
 	private long GetCurrentTime()
 	{				
-		long lTime = BelnoniaGetUseTimeItem.GetCurrentTime();	
-		return lTime;
+		return BelnoniaGetUseTimeItem.GetCurrentTime();
 	}
 	
 	private TimeStore GetTimeFromLong(long lTime)
