@@ -135,9 +135,9 @@ public class BelnoniaGageTimer : MonoBehaviour {
 					}
 				
 					// Scale is elapsed over total, e.g. 30 s of 60 gives 0.5.
-					gameObject.transform.localScale = new Vector3((float)(fTime / m_fPlayTimeOrTotalScore), 1, 1);
+					gameObject.transform.localScale = new Vector3(fTime / m_fPlayTimeOrTotalScore, 1, 1);
 				}else{
-					gameObject.transform.localScale = new Vector3((float)(fTime / m_fPlayTimeOrTotalScore), 1, 1);
+					gameObject.transform.localScale = new Vector3(fTime / m_fPlayTimeOrTotalScore, 1, 1);
 				}
 
 			}
@@ -163,7 +163,7 @@ public class BelnoniaGageTimer : MonoBehaviour {
 	/// </summary>
 	public void setCurrentTime(float fTime){
 				
-		gameObject.transform.localScale = new Vector3((float)(fTime / m_fPlayTimeOrTotalScore), 1, 1);
+		gameObject.transform.localScale = new Vector3(fTime / m_fPlayTimeOrTotalScore, 1, 1);
 		
 		m_fStartTime += fTime;
 		if(m_fStartTime >= Time.time){
