@@ -54,7 +54,7 @@ public class BelnoniaGetUseTimeItem : MonoBehaviour {
 				nAddItemResult = (long)(nPastTime / m_goTimeItemTimer.GetComponent<BelnoniaNumberTimer>().m_fPlayTimeOrTotalScore);
 				
 				long nAddItemResultTime = nAddItemResult;
-				float fPastTimeIgnored = (float)nPastTime / m_goTimeItemTimer.GetComponent<BelnoniaNumberTimer>().m_fPlayTimeOrTotalScore;
+				float fPastTimeIgnored = nPastTime / m_goTimeItemTimer.GetComponent<BelnoniaNumberTimer>().m_fPlayTimeOrTotalScore;
 				// The leftover seconds, 10 in that example, seed the running timer so partial
 				// progress is kept.
 				nAddItemResult = (long)((fPastTimeIgnored - nAddItemResultTime) * m_goTimeItemTimer.GetComponent<BelnoniaNumberTimer>().m_fPlayTimeOrTotalScore);
@@ -168,10 +168,10 @@ public class BelnoniaGetUseTimeItem : MonoBehaviour {
 	public void TimeSave(){
 		// Stores now minus the timer's elapsed seconds, so reloading can rebuild the same
 		// progress.
-		long timeTemp = GetCurrentTime() - m_goTimeItemTimer.GetComponent<BelnoniaNumberTimer>().m_nPastTime;
+		long nLastPlayTime = GetCurrentTime() - m_goTimeItemTimer.GetComponent<BelnoniaNumberTimer>().m_nPastTime;
 
-		if(timeTemp > 0){
-			PlayerPrefs.SetString("GETITEM_TIME", timeTemp.ToString());		
+		if(nLastPlayTime > 0){
+			PlayerPrefs.SetString("GETITEM_TIME", nLastPlayTime.ToString());		
 			PlayerPrefs.Save();
 		}
 	}
