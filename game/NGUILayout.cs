@@ -34,17 +34,17 @@ public class NGUILayout : MonoBehaviour
 			{
 				if (m_horizontalAlign == HorizontalAlignType.Left)
 				{
-					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Center)
 				{
 					// Centre alignment reuses the left margin as a signed offset from the screen
 					// middle rather than as a distance from an edge.
-					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() / 2f + (float)CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() / 2f + CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Right)
 				{
-					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 			else if (m_VerticalAlign == VerticalAlignType.Center)
@@ -53,15 +53,15 @@ public class NGUILayout : MonoBehaviour
 				{
 					// Vertical centre reuses the top margin as an offset downward from the middle
 					// of the screen.
-					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Center)
 				{
-					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() / 2f + (float)CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() / 2f + CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Right)
 				{
-					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 			else if (m_VerticalAlign == VerticalAlignType.Bottom)
@@ -70,15 +70,15 @@ public class NGUILayout : MonoBehaviour
 				{
 					// Screen y grows upward, so bottom alignment uses the scaled bottom margin
 					// directly while top alignment subtracts from the height.
-					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.GetRateYPos(m_nMarginBottom), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.GetRateYPos(m_nMarginBottom), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Center)
 				{
-					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() / 2f + (float)CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.GetRateYPos(m_nMarginBottom), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() / 2f + CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.GetRateYPos(m_nMarginBottom), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Right)
 				{
-					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), CommonAPI.GetRateYPos(m_nMarginBottom), base.gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), CommonAPI.GetRateYPos(m_nMarginBottom), gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 		}
@@ -90,34 +90,34 @@ public class NGUILayout : MonoBehaviour
 			{
 				if (m_horizontalAlign == HorizontalAlignType.Left)
 				{
-					float num = (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - (float)CommonAPI.GetRateYPos(m_nMarginBottom);
+					float fHeight = CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - CommonAPI.GetRateYPos(m_nMarginBottom);
 					// Group spacing divides the usable span into Length + 1 gaps so items sit
 					// between the margins, never on them. Example: height 800, scaled margins 100
 					// and 100, three items give 600 / 4 = 150 per step.
-					float num2 = num / (float)(m_goGroupItems.Length + 1);
+					float fPitchY = fHeight / (m_goGroupItems.Length + 1);
 					for (int i = 0; i < m_goGroupItems.Length; i++)
 					{
 						// Items are placed downward from the top, one step per index, so item 0 is
 						// nearest the top margin.
-						CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - num2 * (float)(i + 1), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
+						CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - fPitchY * (i + 1), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
 					}
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Center)
 				{
-					float num3 = (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - (float)CommonAPI.GetRateYPos(m_nMarginBottom);
-					float num4 = num3 / (float)(m_goGroupItems.Length + 1);
-					for (int j = 0; j < m_goGroupItems.Length; j++)
+					float fHeight = CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - CommonAPI.GetRateYPos(m_nMarginBottom);
+					float fPitchY = fHeight / (m_goGroupItems.Length + 1);
+					for (int i = 0; i < m_goGroupItems.Length; i++)
 					{
-						CommonAPI.transformScreenToWorldV2((float)CommonAPI.getWidth() / 2f + (float)CommonAPI.GetRateXPos(m_nMarginLeft), (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - num4 * (float)(j + 1), m_goGroupItems[j].gameObject, m_mainCamera, m_objectCenterPointPos);
+						CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() / 2f + CommonAPI.GetRateXPos(m_nMarginLeft), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - fPitchY * (i + 1), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
 					}
 				}
 				else if (m_horizontalAlign == HorizontalAlignType.Right)
 				{
-					float num5 = (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - (float)CommonAPI.GetRateYPos(m_nMarginBottom);
-					float num6 = num5 / (float)(m_goGroupItems.Length + 1);
-					for (int k = 0; k < m_goGroupItems.Length; k++)
+					float fHeight = CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - CommonAPI.GetRateYPos(m_nMarginBottom);
+					float fPitchY = fHeight / (m_goGroupItems.Length + 1);
+					for (int i = 0; i < m_goGroupItems.Length; i++)
 					{
-						CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), (float)CommonAPI.getHeight() - (float)CommonAPI.GetRateYPos(m_nMarginTop) - num6 * (float)(k + 1), m_goGroupItems[k].gameObject, m_mainCamera, m_objectCenterPointPos);
+						CommonAPI.transformScreenToWorldV2(CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginRight), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop) - fPitchY * (i + 1), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
 					}
 				}
 			}
@@ -125,35 +125,35 @@ public class NGUILayout : MonoBehaviour
 			{
 				// Horizontal groups spread across the width between the scaled left and right
 				// margins, with the same Length + 1 gap rule, so item 0 is leftmost.
-				float num7 = (float)CommonAPI.getWidth() - (float)CommonAPI.GetRateXPos(m_nMarginLeft) - (float)CommonAPI.GetRateXPos(m_nMarginRight);
-				float num8 = num7 / (float)(m_goGroupItems.Length + 1);
-				for (int l = 0; l < m_goGroupItems.Length; l++)
+				float fWidth = CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginLeft) - CommonAPI.GetRateXPos(m_nMarginRight);
+				float fPitchX = fWidth / (m_goGroupItems.Length + 1);
+				for (int i = 0; i < m_goGroupItems.Length; i++)
 				{
-					CommonAPI.transformScreenToWorldV2((float)CommonAPI.GetRateXPos(m_nMarginLeft) + num8 * (float)(l + 1), (float)CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[l].gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft) + fPitchX * (i + 1), CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 			else if (m_VerticalAlign == VerticalAlignType.Center)
 			{
-				float num9 = (float)CommonAPI.getWidth() - (float)CommonAPI.GetRateXPos(m_nMarginLeft) - (float)CommonAPI.GetRateXPos(m_nMarginRight);
-				float num10 = num9 / (float)(m_goGroupItems.Length + 1);
-				for (int m = 0; m < m_goGroupItems.Length; m++)
+				float fWidth = CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginLeft) - CommonAPI.GetRateXPos(m_nMarginRight);
+				float fPitchX = fWidth / (m_goGroupItems.Length + 1);
+				for (int i = 0; i < m_goGroupItems.Length; i++)
 				{
-					CommonAPI.transformScreenToWorldV2((float)CommonAPI.GetRateXPos(m_nMarginLeft) + num10 * (float)(m + 1), (float)CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[m].gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft) + fPitchX * (i + 1), CommonAPI.getHeight() / 2f - CommonAPI.GetRateYPos(m_nMarginTop), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 			else if (m_VerticalAlign == VerticalAlignType.Bottom)
 			{
-				float num11 = (float)CommonAPI.getWidth() - (float)CommonAPI.GetRateXPos(m_nMarginLeft) - (float)CommonAPI.GetRateXPos(m_nMarginRight);
-				float num12 = num11 / (float)(m_goGroupItems.Length + 1);
-				for (int n = 0; n < m_goGroupItems.Length; n++)
+				float fWidth = CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginLeft) - CommonAPI.GetRateXPos(m_nMarginRight);
+				float fPitchX = fWidth / (m_goGroupItems.Length + 1);
+				for (int i = 0; i < m_goGroupItems.Length; i++)
 				{
-					CommonAPI.transformScreenToWorldV2((float)CommonAPI.GetRateXPos(m_nMarginLeft) + num12 * (float)(n + 1), CommonAPI.GetRateYPos(m_nMarginBottom), m_goGroupItems[n].gameObject, m_mainCamera, m_objectCenterPointPos);
+					CommonAPI.transformScreenToWorldV2(CommonAPI.GetRateXPos(m_nMarginLeft) + fPitchX * (i + 1), CommonAPI.GetRateYPos(m_nMarginBottom), m_goGroupItems[i].gameObject, m_mainCamera, m_objectCenterPointPos);
 				}
 			}
 		}
 		// The resting position is captured only after placement, so Show returns the element to
 		// its laid-out spot; in group mode this is this object's own position, not the items'.
-		m_vOriPos = base.transform.position;
+		m_vOriPos = transform.position;
 	}
 
 	private void Update()
@@ -162,13 +162,13 @@ public class NGUILayout : MonoBehaviour
 
 	public void Show()
 	{
-		base.transform.position = m_vOriPos;
+		transform.position = m_vOriPos;
 	}
 
 	public void Hide()
 	{
 		// Hiding moves the element 2000 units down instead of deactivating it, so it keeps running
 		// and Show can restore it exactly.
-		base.transform.position = new Vector3(m_vOriPos.x, m_vOriPos.y - 2000f, m_vOriPos.z);
+		transform.position = new Vector3(m_vOriPos.x, m_vOriPos.y - 2000f, m_vOriPos.z);
 	}
 }
