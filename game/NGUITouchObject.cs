@@ -74,11 +74,11 @@ public class NGUITouchObject : MonoBehaviour
 			
             if (Physics.Raycast(ray, out hits, Mathf.Infinity))
             {
-                Transform Object = base.transform;
+                Transform myTransform = transform;
 
                 // Only a ray whose nearest hit is this object's own transform counts; a hit on a
                 // child or a collider in front is ignored.
-                if (Object == hits.transform)
+                if (myTransform == hits.transform)
                 {					
 					m_bClicked = true;
 					if(!m_bUseUp)
@@ -120,9 +120,9 @@ public class NGUITouchObject : MonoBehaviour
 			
             if (Physics.Raycast(ray, out hits, Mathf.Infinity))
             {
-                Transform Object = base.transform;
+                Transform myTransform = transform;
 
-                if (Object == hits.transform)
+                if (myTransform == hits.transform)
                 {
 					if(m_bUseUp)
 					{
