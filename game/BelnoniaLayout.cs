@@ -180,7 +180,7 @@ public class BelnoniaLayout : MonoBehaviour {
 					// Dividing by Length + 1 leaves equal gaps at both ends, e.g. 800 usable
 					// pixels and 3 items give a pitch of 200 and rows at 200, 400 and 600 below
 					// the top margin.
-					float fPitchY = (float)fHeight / (float)(m_goGroupItems.Length + 1);
+					float fPitchY = fHeight / (m_goGroupItems.Length + 1);
 					
 					for(int i = 0; i < m_goGroupItems.Length; i++)
 					{
@@ -202,7 +202,7 @@ public class BelnoniaLayout : MonoBehaviour {
 					float fHeight = (CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop)) 
 					- (CommonAPI.GetRateYPos(m_nMarginBottom));
 					
-					float fPitchY = (float)fHeight / (float)(m_goGroupItems.Length + 1);
+					float fPitchY = fHeight / (m_goGroupItems.Length + 1);
 					
 					for(int i = 0; i < m_goGroupItems.Length; i++)
 					{
@@ -223,7 +223,7 @@ public class BelnoniaLayout : MonoBehaviour {
 					float fHeight = (CommonAPI.getHeight() - CommonAPI.GetRateYPos(m_nMarginTop)) 
 					- (CommonAPI.GetRateYPos(m_nMarginBottom));
 					
-					float fPitchY = (float)fHeight / (float)(m_goGroupItems.Length + 1);
+					float fPitchY = fHeight / (m_goGroupItems.Length + 1);
 					
 					for(int i = 0; i < m_goGroupItems.Length; i++)
 					{
@@ -247,7 +247,7 @@ public class BelnoniaLayout : MonoBehaviour {
 				
 				// Same even spacing across the width, e.g. 600 usable pixels and 2 items give a
 				// pitch of 200, so columns sit at 200 and 400 past the left margin.
-				float fPitchX = (float)fWidth / (float)(m_goGroupItems.Length + 1);
+				float fPitchX = fWidth / (m_goGroupItems.Length + 1);
 				
 				for(int i = 0; i < m_goGroupItems.Length; i++)
 				{
@@ -268,7 +268,7 @@ public class BelnoniaLayout : MonoBehaviour {
 				float fWidth = (CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginLeft)) 
 				- (CommonAPI.GetRateXPos(m_nMarginRight));
 				
-				float fPitchX = (float)fWidth / (float)(m_goGroupItems.Length + 1);
+				float fPitchX = fWidth / (m_goGroupItems.Length + 1);
 				
 				for(int i = 0; i < m_goGroupItems.Length; i++)
 				{
@@ -289,7 +289,7 @@ public class BelnoniaLayout : MonoBehaviour {
 				float fWidth = (CommonAPI.getWidth() - CommonAPI.GetRateXPos(m_nMarginLeft)) 
 				- (CommonAPI.GetRateXPos(m_nMarginRight));
 				
-				float fPitchX = (float)fWidth / (float)(m_goGroupItems.Length + 1);
+				float fPitchX = fWidth / (m_goGroupItems.Length + 1);
 				
 				for(int i = 0; i < m_goGroupItems.Length; i++)
 				{
