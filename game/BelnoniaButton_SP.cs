@@ -35,8 +35,8 @@ public class BelnoniaButton_SP : BelnoniaSprite {
 	/// The activity is fetched before the base Awake runs.
 	/// </summary>
 	public void Awake () {
-		AndroidJavaClass jc2 = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		_activity = jc2.GetStatic<AndroidJavaObject> ("currentActivity");
+		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		_activity = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 		base.Awake();
 	}
 	
@@ -66,8 +66,7 @@ public class BelnoniaButton_SP : BelnoniaSprite {
 				ray = m_mainCamera.ScreenPointToRay(Input.mousePosition);
 
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
-				Transform myTransform = transform;
-				if(myTransform == hit.transform){
+				if(transform == hit.transform){
 					m_bClicked = true;
 					
 					// 텍스쳐 변경
@@ -96,8 +95,7 @@ public class BelnoniaButton_SP : BelnoniaSprite {
 				ray = m_mainCamera.ScreenPointToRay(Input.mousePosition);
 				
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
-				Transform myTransform = transform;
-				if(myTransform == hit.transform){
+				if(transform == hit.transform){
 					// Sets the normal name again on a hit release.
 					SetTexture (m_strAnimationNames_0[0]);
 
