@@ -72,8 +72,7 @@ public class BelnoniaCheckButton : MonoBehaviour {
 				ray = m_mainCamera.ScreenPointToRay(Input.mousePosition);
 				
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
-				Transform myTransform = transform;
-				if(myTransform == hit.transform){
+				if(transform == hit.transform){
 					m_bClicked = true;
 				
 					// 텍스쳐 변경
@@ -102,10 +101,9 @@ public class BelnoniaCheckButton : MonoBehaviour {
 				ray = m_mainCamera.ScreenPointToRay(Input.mousePosition);
 				
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
-				Transform myTransform = transform;
 				// A release over the button after a press on it toggles; one off it only
 				// restores the art.
-				if(myTransform == hit.transform){
+				if(transform == hit.transform){
 				
 					// 버튼을 클릭한다면
 					// 텍스쳐 변경
