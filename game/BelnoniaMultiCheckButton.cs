@@ -80,8 +80,7 @@ public class BelnoniaMultiCheckButton : MonoBehaviour {
 			
 			if(Physics.Raycast(ray, out hit, float.PositiveInfinity))
 			{
-				Transform _transform = transform;
-				if(_transform == hit.transform)
+				if(transform == hit.transform)
 				{
 					m_bClicked = true;
 					GetComponent<Renderer>().material.SetTexture("_MainTex", m_textureState_o[m_nCurrentNum]);
@@ -110,8 +109,7 @@ public class BelnoniaMultiCheckButton : MonoBehaviour {
 			
 			if(Physics.Raycast(ray, out hit, float.PositiveInfinity))
 			{
-				Transform _transform = transform;
-				if(_transform == hit.transform)
+				if(transform == hit.transform)
 				{
 					if(m_nCurrentNum == m_nCount -1)
 					{
