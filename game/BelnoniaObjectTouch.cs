@@ -79,10 +79,8 @@ public class BelnoniaObjectTouch : MonoBehaviour {
 			// 광선이 유효한지
 			if(Physics.Raycast(ray, out hitInfo)) { 
 				
-				Transform t = transform;
-				
 				// Only a hit on this exact transform counts; a hit on a child collider does not.
-				if(t == hitInfo.transform){
+				if(transform == hitInfo.transform){
 					
 					m_bClicked = true;
 					
@@ -119,9 +117,7 @@ public class BelnoniaObjectTouch : MonoBehaviour {
 			// 광선이 유효한지
 			if(Physics.Raycast(ray, out hitInfo)) { 
 				
-				Transform t = transform;
-				
-				if(t == hitInfo.transform){
+				if(transform == hitInfo.transform){
 					
 					try {
 						
