@@ -28,9 +28,9 @@ public class BelnoniaBlinkObject : MonoBehaviour {
 		{
 			// The language index picks the localized texture, falling back to entry 0 when the
 			// array is shorter. The array must be non-empty when no texture is assigned.
-			if(m_textureOneEnKrCh.Length > (int)CommonStaticData.LANGUAGE_TYPE)
+			if(m_textureOneEnKrCh.Length > CommonStaticData.LANGUAGE_TYPE)
 			{
-				m_textureOne = m_textureOneEnKrCh[(int)CommonStaticData.LANGUAGE_TYPE];
+				m_textureOne = m_textureOneEnKrCh[CommonStaticData.LANGUAGE_TYPE];
 			}
 			else
 			{
@@ -40,9 +40,9 @@ public class BelnoniaBlinkObject : MonoBehaviour {
 
 		if(m_textureTwo == null)
 		{
-			if(m_textureTwoEnKrCh.Length > (int)CommonStaticData.LANGUAGE_TYPE)
+			if(m_textureTwoEnKrCh.Length > CommonStaticData.LANGUAGE_TYPE)
 			{
-				m_textureTwo = m_textureTwoEnKrCh[(int)CommonStaticData.LANGUAGE_TYPE];
+				m_textureTwo = m_textureTwoEnKrCh[CommonStaticData.LANGUAGE_TYPE];
 			}
 			else
 			{
