@@ -27,22 +27,22 @@ public class BelnoniaBackActionAndReview : MonoBehaviour
 			if(CommonStaticData.STORE_TYPE == StoreType.GooglePlay)
 			{
 				// Only language 0 and 1 get a prompt.
-				if(CommonStaticData.LANGUAGE_TYPE == 0)
+				if(CommonStaticData.LANGUAGE_TYPE == LanguageType.English)
 				{
 					_activity.Call("ShowWriteReViewEnPlayStore");
 				}
-				else if(CommonStaticData.LANGUAGE_TYPE == 1)
+				else if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 				{
 					_activity.Call("ShowWriteReViewKoPlayStore");
 				}
 			}
 			else if(CommonStaticData.STORE_TYPE == StoreType.TStore)
 			{
-				if(CommonStaticData.LANGUAGE_TYPE == 0)
+				if(CommonStaticData.LANGUAGE_TYPE == LanguageType.English)
 				{
 					_activity.Call("ShowWriteReViewEnTStore");
 				}
-				else if(CommonStaticData.LANGUAGE_TYPE == 1)
+				else if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 				{
 					_activity.Call("ShowWriteReViewKoTStore");
 				}
@@ -83,11 +83,11 @@ public class BelnoniaBackActionAndReview : MonoBehaviour
 							AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 							_activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 							
-	    					if(CommonStaticData.LANGUAGE_TYPE == 0)
+	    					if(CommonStaticData.LANGUAGE_TYPE == LanguageType.English)
 							{
 								_activity.Call("ShowToastMessageEn");
 							}
-							else if(CommonStaticData.LANGUAGE_TYPE == 1)
+							else if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 							{
 								_activity.Call("ShowToastMessageKo");
 							}
