@@ -30,7 +30,7 @@ public class BelnoniaMultiCheckButton : MonoBehaviour {
 		
 		// If the chosen language's array is empty, or the type is unknown, m_textureState stays
 		// null and the Length read below throws.
-		if(CommonStaticData.LANGUAGE_TYPE == 0)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.English)
 		{
 			if(m_textureStateEn.Length > 0)
 			{
@@ -38,7 +38,7 @@ public class BelnoniaMultiCheckButton : MonoBehaviour {
 				m_textureState_o = m_textureStateEn_o;
 			}
 		}
-		else if(CommonStaticData.LANGUAGE_TYPE == 1)
+		else if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			if(m_textureStateKr.Length > 0)
 			{
