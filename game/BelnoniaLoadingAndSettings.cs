@@ -26,11 +26,11 @@ public class BelnoniaLoadingAndSettings : MonoBehaviour {
 	{
 		if(Application.systemLanguage == SystemLanguage.Korean)
 		{
-			CommonStaticData.LANGUAGE_TYPE = 1;
+			CommonStaticData.LANGUAGE_TYPE = LanguageType.Korean;
 		}
 		else
 		{
-			CommonStaticData.LANGUAGE_TYPE = 0;
+			CommonStaticData.LANGUAGE_TYPE = LanguageType.English;
 		}
 
 		CommonStaticData.STORE_TYPE = STORE_TYPE;
