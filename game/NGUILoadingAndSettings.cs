@@ -24,11 +24,11 @@ public class NGUILoadingAndSettings : MonoBehaviour
 		if (Application.systemLanguage == SystemLanguage.Korean)
 		{
 			// Korean maps to 1 and every other system language to 0.
-			CommonStaticData.LANGUAGE_TYPE = 1;
+			CommonStaticData.LANGUAGE_TYPE = LanguageType.Korean;
 		}
 		else
 		{
-			CommonStaticData.LANGUAGE_TYPE = 0;
+			CommonStaticData.LANGUAGE_TYPE = LanguageType.English;
 		}
 		// These values are copied into shared static state in Awake so scripts in later scenes can
 		// read them after this object is gone.
@@ -43,8 +43,8 @@ public class NGUILoadingAndSettings : MonoBehaviour
 		// A stored value of -1 turns ads off regardless of the SHOW_AD field.
 		if (SHOW_AD && PlayerPrefs.GetInt("INAPP_SHOW_AD") != -1)
 		{
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			_activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			_activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 			// The ad is requested only on the free version, even when the activity was fetched.
 			if (CommonStaticData.PAYED_APP == PayedType.No)
 			{
