@@ -15,16 +15,16 @@ public class NGUIBackScissor : MonoBehaviour
 	{
 		// A second instance, for example from a reloaded scene, removes itself so only one set of
 		// border cameras exists.
-		if( NGUIBackScissor.self ) 
+		if( self ) 
 		{
-			UnityEngine.Object.Destroy(this);
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(this);
+			Destroy(gameObject);
 			return;
 		}
 		else
 		{
-			NGUIBackScissor.self = this;
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			self = this;
+			DontDestroyOnLoad(gameObject);
 			// Set once here, so later changes to nFps have no effect.
 			Application.targetFrameRate = nFps;
 
@@ -53,7 +53,7 @@ public class NGUIBackScissor : MonoBehaviour
 	/// </summary>
 	void OnLevelWasLoaded(int level)
 	{
-		if( NGUIBackScissor.self == this)
+		if( self == this)
 		{
 			UpdateResolution();
 		}
@@ -69,8 +69,8 @@ public class NGUIBackScissor : MonoBehaviour
 		//try using edge camera...
 		Camera[] arrCamera = Camera.allCameras;
 		
-		float widthUnit = ((float)Screen.width) / fWidth;
-		float heightUnit = ((float)Screen.height) / fHeight;
+		float widthUnit = Screen.width / fWidth;
+		float heightUnit = Screen.height / fHeight;
 		if(widthUnit > heightUnit)
 		{
 			// Fraction of the width each side bar takes. Example on 1200x1600: the units are 120
@@ -82,15 +82,15 @@ public class NGUIBackScissor : MonoBehaviour
 			{
 				// Scales the camera's own rect into the middle band, so a camera that covered 0..1
 				// now covers ratioX..1-ratioX. Screen.width cancels out of the first term.
-				camera.rect = new Rect( ((Screen.width) * ratioX / ((float)Screen.width) ) + camera.rect.x * (1.0f - 2.0f * ratioX),
+				camera.rect = new Rect( ((Screen.width) * ratioX / Screen.width ) + camera.rect.x * (1.0f - 2.0f * ratioX),
 					camera.rect.y, camera.rect.width * (1.0f - 2.0f * ratioX), camera.rect.height);
 			}
 			//add edge camera...
-			GameObject edgeCameraRight =  (GameObject)Instantiate(m_objBackScissor);
-            edgeCameraRight.camera.rect = new Rect(0, 0, (((Screen.width ) * ratioX) / Screen.width), 1.0f);
-			
 			GameObject edgeCameraLeft =  (GameObject)Instantiate(m_objBackScissor);
-			edgeCameraLeft.camera.rect = new Rect(((Screen.width - (Screen.width) * ratioX) / Screen.width), 0.0f, (((Screen.width ) * ratioX) / Screen.width), 1.0f);
+            edgeCameraLeft.camera.rect = new Rect(0, 0, (((Screen.width ) * ratioX) / Screen.width), 1.0f);
+			
+			GameObject edgeCameraRight =  (GameObject)Instantiate(m_objBackScissor);
+			edgeCameraRight.camera.rect = new Rect(((Screen.width - (Screen.width) * ratioX) / Screen.width), 0.0f, (((Screen.width ) * ratioX) / Screen.width), 1.0f);
 			
 		}
 		else if(widthUnit < heightUnit)
@@ -100,15 +100,15 @@ public class NGUIBackScissor : MonoBehaviour
 			//in this case use black camera and lower the existing's layer
 			foreach(Camera camera in arrCamera)
 			{
-				camera.rect = new Rect(camera.rect.x, (Screen.height * ratioY / ((float)Screen.height)) + camera.rect.y * (1.0f - 2.0f * ratioY),
+				camera.rect = new Rect(camera.rect.x, (Screen.height * ratioY / Screen.height) + camera.rect.y * (1.0f - 2.0f * ratioY),
 					camera.rect.width, camera.rect.height * (1.0f - 2.0f * ratioY));
 			}
 			
-			GameObject edgeCameraUpper =  (GameObject)Instantiate(m_objBackScissor);
-			edgeCameraUpper.camera.rect = new Rect(0, 0, 1.0f, (Screen.height * ratioY) / Screen.height);
-			
 			GameObject edgeCameraLower =  (GameObject)Instantiate(m_objBackScissor);
-			edgeCameraLower.camera.rect = new Rect(0, (Screen.height - Screen.height * ratioY) / Screen.height, 1.0f, (Screen.height * ratioY) / Screen.height);
+			edgeCameraLower.camera.rect = new Rect(0, 0, 1.0f, (Screen.height * ratioY) / Screen.height);
+			
+			GameObject edgeCameraUpper =  (GameObject)Instantiate(m_objBackScissor);
+			edgeCameraUpper.camera.rect = new Rect(0, (Screen.height - Screen.height * ratioY) / Screen.height, 1.0f, (Screen.height * ratioY) / Screen.height);
 		}
 		else
 		{
