@@ -30,36 +30,36 @@ public class BelnoniaFollower : MonoBehaviour
 	{
 		if(m_bShow)
 		{
-			Vector3 vec = Vector3.zero;
-			vec = this.gameObject.transform.position;
+			Vector3 vPos = Vector3.zero;
+			vPos = gameObject.transform.position;
 			// An axis that is off keeps the follower's own value, without its offset.
 			if(m_bX && m_bY && m_bZ)
 			{
-				m_goFollower.transform.position = new Vector3(vec.x + m_fOffsetX, vec.y + m_fOffsetY, vec.z + m_fOffsetZ);
+				m_goFollower.transform.position = new Vector3(vPos.x + m_fOffsetX, vPos.y + m_fOffsetY, vPos.z + m_fOffsetZ);
 			}
 			else if(m_bX == false && m_bY && m_bZ)
 			{
-				m_goFollower.transform.position = new Vector3(m_goFollower.transform.position.x, vec.y + m_fOffsetY, vec.z + m_fOffsetZ);
+				m_goFollower.transform.position = new Vector3(m_goFollower.transform.position.x, vPos.y + m_fOffsetY, vPos.z + m_fOffsetZ);
 			}
 			else if(m_bX && m_bY == false && m_bZ)
 			{
-				m_goFollower.transform.position = new Vector3(vec.x + m_fOffsetX, m_goFollower.transform.position.y, vec.z + m_fOffsetZ);
+				m_goFollower.transform.position = new Vector3(vPos.x + m_fOffsetX, m_goFollower.transform.position.y, vPos.z + m_fOffsetZ);
 			}
 			else if(m_bX && m_bY && m_bZ == false)
 			{
-				m_goFollower.transform.position = new Vector3(vec.x + m_fOffsetX, vec.y + m_fOffsetY, m_goFollower.transform.position.z);
+				m_goFollower.transform.position = new Vector3(vPos.x + m_fOffsetX, vPos.y + m_fOffsetY, m_goFollower.transform.position.z);
 			}
 			else if(m_bX == false && m_bY == false && m_bZ)
 			{
-				m_goFollower.transform.position = new Vector3(m_goFollower.transform.position.x, m_goFollower.transform.position.y, vec.z + m_fOffsetZ);
+				m_goFollower.transform.position = new Vector3(m_goFollower.transform.position.x, m_goFollower.transform.position.y, vPos.z + m_fOffsetZ);
 			}
 			else if(m_bX == false && m_bY && m_bZ == false)
 			{
-				m_goFollower.transform.position = new Vector3(m_goFollower.transform.position.x, vec.y + m_fOffsetY, m_goFollower.transform.position.z);
+				m_goFollower.transform.position = new Vector3(m_goFollower.transform.position.x, vPos.y + m_fOffsetY, m_goFollower.transform.position.z);
 			}
 			else if(m_bX && m_bY == false && m_bZ == false)
 			{
-				m_goFollower.transform.position = new Vector3(vec.x + m_fOffsetX, m_goFollower.transform.position.y, m_goFollower.transform.position.z);
+				m_goFollower.transform.position = new Vector3(vPos.x + m_fOffsetX, m_goFollower.transform.position.y, m_goFollower.transform.position.z);
 			}
 			else
 			{
