@@ -20,6 +20,6 @@ public class NcDetachObject : NcEffectBehaviour
 		// Only runtime speed changes are passed on, and they go to the linked object rather than
 		// this one.
 		if( bRuntime )
-			NcEffectBehaviour.AdjustSpeedRuntime( this.m_LinkGameObject, fSpeedRate );
+			NcEffectBehaviour.AdjustSpeedRuntime( m_LinkGameObject, fSpeedRate );
 	}
 }
