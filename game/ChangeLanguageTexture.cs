@@ -17,8 +17,7 @@ public class ChangeLanguageTexture : MonoBehaviour
 		{
 			if(isNGUIUITexture)
 			{
-				UITexture temp = GetComponent<UITexture>();
-				temp.mainTexture = m_textures[1];				
+				GetComponent<UITexture>().mainTexture = m_textures[1];				
 			}
 			else
 			{
@@ -31,8 +30,7 @@ public class ChangeLanguageTexture : MonoBehaviour
 		{
 			if(isNGUIUITexture)
 			{
-				UITexture temp = GetComponent<UITexture>();
-				temp.mainTexture = m_textures[2];				
+				GetComponent<UITexture>().mainTexture = m_textures[2];				
 			}
 			else
 			{
@@ -43,8 +41,7 @@ public class ChangeLanguageTexture : MonoBehaviour
 		{
 			if(isNGUIUITexture)
 			{
-				UITexture temp = GetComponent<UITexture>();
-				temp.mainTexture = m_textures[3];				
+				GetComponent<UITexture>().mainTexture = m_textures[3];				
 			}
 			else
 			{
@@ -55,8 +52,7 @@ public class ChangeLanguageTexture : MonoBehaviour
 		{
 			if(isNGUIUITexture)
 			{
-				UITexture temp = GetComponent<UITexture>();
-				temp.mainTexture = m_textures[0];				
+				GetComponent<UITexture>().mainTexture = m_textures[0];				
 			}
 			else
 			{
