@@ -120,10 +120,9 @@ public class BelnoniaButton : MonoBehaviour {
 				ray = m_mainCamera.ScreenPointToRay(Input.mousePosition);
 
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
-				Transform myTransform = transform;
 				// The pressed look is only set while enabled, but release below still runs its ray
 				// test when disabled.
-				if(myTransform == hit.transform && m_bAble){
+				if(transform == hit.transform && m_bAble){
 					m_bClicked = true;
 					
 					// 텍스쳐 변경
@@ -153,9 +152,8 @@ public class BelnoniaButton : MonoBehaviour {
 				ray = m_mainCamera.ScreenPointToRay(Input.mousePosition);
 
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {
-				Transform myTransform = transform;
 				// Acting on release needs a matching press, taken above only while enabled.
-				if(myTransform == hit.transform){
+				if(transform == hit.transform){
 
 					// The empty catch swallows a missing onClickMethod and a missing Java method
 					// alike, so a failed click is silent.

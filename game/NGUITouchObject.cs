@@ -74,11 +74,9 @@ public class NGUITouchObject : MonoBehaviour
 			
             if (Physics.Raycast(ray, out hits, Mathf.Infinity))
             {
-                Transform myTransform = transform;
-
                 // Only a ray whose nearest hit is this object's own transform counts; a hit on a
                 // child or a collider in front is ignored.
-                if (myTransform == hits.transform)
+                if (transform == hits.transform)
                 {					
 					m_bClicked = true;
 					if(!m_bUseUp)
@@ -120,9 +118,7 @@ public class NGUITouchObject : MonoBehaviour
 			
             if (Physics.Raycast(ray, out hits, Mathf.Infinity))
             {
-                Transform myTransform = transform;
-
-                if (myTransform == hits.transform)
+                if (transform == hits.transform)
                 {
 					if(m_bUseUp)
 					{
