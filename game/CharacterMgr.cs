@@ -246,9 +246,9 @@ public class CharacterMgr : MonoBehaviour {
             else
             {
                 m_nBuyCoin = 20;
-                // The language with type 1 puts the price before the name, while the others read
+                // Korean puts the price before the name, while the others read
                 // "<prefix><name> by <price> <unit>".
-                if (CommonStaticData.LANGUAGE_TYPE == 1)
+                if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
                 {
                     m_lbAlertTitle.text = m_text.GetText(27) + m_nBuyCoin + m_text.GetText(28) + "\n" + m_text.GetText(23) + " " + m_text.GetText(29);
                 }
@@ -281,7 +281,7 @@ public class CharacterMgr : MonoBehaviour {
             else
             {
                 m_nBuyCoin = 30;
-                if (CommonStaticData.LANGUAGE_TYPE == 1)
+                if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
                 {
                     m_lbAlertTitle.text = m_text.GetText(27) + m_nBuyCoin + m_text.GetText(28) + "\n" + m_text.GetText(25) + " " + m_text.GetText(29);
                 }

@@ -415,7 +415,7 @@ public class ItemMgr : MonoBehaviour
             // must exist while level < m_fSightPoint.Length.
             if (nItemOneLevel < m_fSightPoint.Length)
             {
-                if (CommonStaticData.LANGUAGE_TYPE == 1)
+                if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
                 {
                     m_lbDialogTitle.text = textMgr.GetText(12) + " " +
                         m_nItemUpgradPrice[nItemOneLevel].ToString() + " " + textMgr.GetText(13);
@@ -462,7 +462,7 @@ public class ItemMgr : MonoBehaviour
         {
             if (nItemTwoLevel < m_fAgilityPoint.Length)
             {
-                if (CommonStaticData.LANGUAGE_TYPE == 1)
+                if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
                 {
                     m_lbDialogTitle.text = textMgr.GetText(12) + " " +
                         m_nItemUpgradPrice[nItemTwoLevel].ToString() + " " + textMgr.GetText(13);
@@ -509,7 +509,7 @@ public class ItemMgr : MonoBehaviour
         {
             if (nItemThreeLevel < m_fFeelPoint.Length)
             {
-                if (CommonStaticData.LANGUAGE_TYPE == 1)
+                if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
                 {
                     m_lbDialogTitle.text = textMgr.GetText(12) + " " +
                         m_nItemUpgradPriceFeel[nItemThreeLevel].ToString() + " " + textMgr.GetText(13);
@@ -554,7 +554,7 @@ public class ItemMgr : MonoBehaviour
         }
         else
         {
-            if (CommonStaticData.LANGUAGE_TYPE == 1)
+            if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
             {
                 m_lbDialogTitle.text = textMgr.GetText(12) + " " +
                         m_nEtcItemPrice[0].ToString() + " " + textMgr.GetText(14);
@@ -590,7 +590,7 @@ public class ItemMgr : MonoBehaviour
         }
         else
         {
-            if (CommonStaticData.LANGUAGE_TYPE == 1)
+            if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
             {
                 m_lbDialogTitle.text = textMgr.GetText(12) + " " +
                         m_nEtcItemPrice[1].ToString() + " " + textMgr.GetText(14);
@@ -624,7 +624,7 @@ public class ItemMgr : MonoBehaviour
         }
         else
         {
-            if (CommonStaticData.LANGUAGE_TYPE == 1)
+            if (CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
             {
                 m_lbDialogTitle.text = textMgr.GetText(12) + " " +
                         m_nEtcItemPrice[2].ToString() + " " + textMgr.GetText(14);

@@ -80,7 +80,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Coin_1");
 
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(27) + m_nCoinCount[0] +	
 				m_text.GetText(38) + m_lbItemOne.text + m_text.GetText(39);
@@ -104,7 +104,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Coin_2");
 
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(27) + m_nCoinCount[1] +	
 				m_text.GetText(38) + m_lbItemTwo.text + m_text.GetText(39);
@@ -128,7 +128,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Coin_3");
 
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(27) + m_nCoinCount[2] +	
 				m_text.GetText(38) + m_lbItemThree.text + m_text.GetText(39);
@@ -152,7 +152,7 @@ public class MarketMgr : MonoBehaviour
 	{	
 		Debug.Log("Coin_4");
 
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(27) + m_nCoinCount[3] +	
 				m_text.GetText(38) + m_lbItemFour.text + m_text.GetText(39);
@@ -175,7 +175,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Ssainpen_1");
 		
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(12) + m_nSsainpenCount[0] + 
 				m_text.GetText(38)+" "+ m_text.GetText(18);
@@ -199,7 +199,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Ssainpen_2");
 
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(12) + m_nSsainpenCount[1] +	 
 				 m_text.GetText(38)+" "+ m_text.GetText(18);
@@ -224,7 +224,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Ssainpen_3");
 
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(12) + m_nSsainpenCount[2] +	 
 				m_text.GetText(38)+" "+ m_text.GetText(18);
@@ -250,7 +250,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Ssainpen_4");
 		
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(12) + m_nSsainpenCount[3] +	 
 				m_text.GetText(38)+" "+ m_text.GetText(18);
@@ -276,7 +276,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Suhumpyo_1");
 		
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(40) + m_nSuhumpyoCount[0] + 
 				m_text.GetText(38)+" "+ m_text.GetText(18);
@@ -302,7 +302,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Suhumpyo_2");
 		
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(40) + m_nSuhumpyoCount[1] + 
 					m_text.GetText(38)+" "+ m_text.GetText(18);
@@ -327,7 +327,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Suhumpyo_3");
 		
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(40) + m_nSuhumpyoCount[2] +	
 				m_text.GetText(38)+" "+ m_text.GetText(18);
@@ -351,7 +351,7 @@ public class MarketMgr : MonoBehaviour
 	{
 		Debug.Log("Suhumpyo_4");
 		
-		if(CommonStaticData.LANGUAGE_TYPE == 1)
+		if(CommonStaticData.LANGUAGE_TYPE == LanguageType.Korean)
 		{
 			m_lbRealyBuy.text = m_text.GetText(40) + m_nSuhumpyoCount[3] +	 
 				m_text.GetText(38)+" "+ m_text.GetText(18);
